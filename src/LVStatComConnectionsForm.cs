@@ -63,9 +63,9 @@ namespace RaltaLia.Instruments.LVStatCom
 		private void SelectImageFromStatComType()
 		{
 			LVEmsStatCom.FunctionType functionType = (LVEmsStatCom.FunctionType)this.settings["StatComType"].Value;
-			if (functionType == LVEmsStatCom.FunctionType.StatCom)
+			if (functionType == LVEmsStatCom.FunctionType.StatCom3Ph)
 			{
-				if ((LVEmsStatCom.CtrlMode)this.settings["CtrlMode"].Value == LVEmsStatCom.CtrlMode.Voltage)
+				if ((LVEmsStatCom.CtrlMode)this.settings["CtrlMode"].Value == LVEmsStatCom.CtrlMode.CtrlModeDCCO)
 				{
 					if (this.scadaView)
 					{
@@ -75,7 +75,7 @@ namespace RaltaLia.Instruments.LVStatCom
 					base.Picture = Images.StatCom_Voltage_Facade;
 					return;
 				}
-				else if ((LVEmsStatCom.CtrlMode)this.settings["CtrlMode"].Value == LVEmsStatCom.CtrlMode.Var)
+				else if ((LVEmsStatCom.CtrlMode)this.settings["CtrlMode"].Value == LVEmsStatCom.CtrlMode.CtrlModeLGCO)
 				{
 					if (this.scadaView)
 					{

@@ -7,7 +7,7 @@ using System.Reflection;
 using RaltaLia.Acq;
 using RaltaLia.Instruments.LVStatCom.Resources.Translation;
 using RaltaLia.LVDacEms.LVEmsCommon;
-using RaltaLia.LVDacEms.LVEmsCommon.LVEmsStatCom;
+using static RaltaLia.LVDacEms.LVEmsCommon.LVEmsStatCom;
 using RaltaLia.Localization;
 using RaltaLia.Settings;
 using RaltaLia.Windows.Forms;
@@ -388,8 +388,8 @@ namespace RaltaLia.Instruments.LVStatCom
 				{
 					break;
 				}
-				case CtrlMode.DutyCycle :  
-				case CtrlMode.Pwm :  
+				case CtrlMode.CtrlModeDCCO :  
+				case CtrlMode.CtrlModeLGCO :  
 				{
 					this.metersGroupBox.Width = 375;
 					this.metersGroupBox.Height = 170;

@@ -64,7 +64,7 @@ namespace RaltaLia.Instruments.LVStatCom
                     ///
                     /// On démarre jamais l'instrument
                     /// 
-                    settings["StartStop"].Value = StartStopStatus.STOP;
+                    settings["StartStop"].Value = StartStopStatus.Stop;
                 }
             }
         }

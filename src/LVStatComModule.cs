@@ -133,14 +133,16 @@ namespace RaltaLia.Instruments.LVStatCom
         }
 
         /// <summary>
-        /// Requires StartThreadsScada to have run first, or the SCADA fields are null and this
-        /// throws.
+        /// The SCADA clients are stopped only if StartThreadsScada created them.
         /// </summary>
         public void StopThreadsScada()
         {
             ((LVAcqClient)this.acqClient).StopThread();
-            ((LVAcqClient)this.acqClientScada).StopThread();
-            ((LVAcqClient)this.acqClientScada2).StopThread();
+            if (this.acqClientScada != null)
+            {
+                ((LVAcqClient)this.acqClientScada).StopThread();
+                ((LVAcqClient)this.acqClientScada2).StopThread();
+            }
         }
         public void StartThreadsScada()
         {

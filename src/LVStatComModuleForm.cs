@@ -775,8 +775,8 @@ namespace RaltaLia.Instruments.LVStatCom
 			viewContinuousRefreshMenu.Checked = false;
 			statComGraphic.ContRefreshButton.Checked = false;
 
-			// The final refresh after stopping is sent only for the eStatCom function type.
-			if (stateType == LVEmsStatCom.FunctionType.eStatCom)
+			// The final refresh after stopping is sent only for the StatCom3Ph function type.
+			if (stateType == LVEmsStatCom.FunctionType.StatCom3Ph)
 			{
 				settings.WriteSetting("Refresh");
 			}

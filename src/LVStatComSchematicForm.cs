@@ -127,7 +127,7 @@ namespace RaltaLia.Instruments.LVStatCom
 			// look for the type of config being used
 			switch ((LVEmsStatCom.CtrlMode)settings["CtrlMode"].Value)
 			{
-				case LVEmsStatCom.CtrlMode.Voltage:
+				case LVEmsStatCom.CtrlMode.CtrlModeDCCO:
 					// Outside the supervisory view the form is hidden rather than its picture
 					// changed; any other control mode value matches no case and leaves the current
 					// picture and visibility untouched.
@@ -137,7 +137,7 @@ namespace RaltaLia.Instruments.LVStatCom
 						this.Hide();
 					break;
 
-				case LVEmsStatCom.CtrlMode.Var:
+				case LVEmsStatCom.CtrlMode.CtrlModeLGCO:
 					if (this.scadaView)
 						this.Picture = Images.StatCom_Var_Scada_Schematic;
 					else

@@ -744,8 +744,8 @@ namespace RaltaLia.Instruments.LVStatCom
 
 		/// <summary>
 		/// Sets the first knob's limits, label and fine step from the VdcRefCommand metadata, which
-		/// is 150 to 250 in the validation attribute. The group box is hidden here, and showing it
-		/// is left to the graphic panel's layout call.
+		/// is 150 to 250 in the validation attribute. The group box is hidden while it is set, then
+		/// shown again.
 		/// </summary>
 		private void UpdateKnobSetting()
 		{
@@ -768,6 +768,7 @@ namespace RaltaLia.Instruments.LVStatCom
 			
 			moduleForm.StatComGraphicPanel.FirstKnobButton.FineStep = System.Convert.ToSingle(this["VdcRefCommand"].FineStep);
 			moduleForm.StatComGraphicPanel.FirstKnobButton.SetValueNoEvent((float)this["VdcRefCommand"].Value);
+			moduleForm.StatComGraphicPanel.FirstKnobGrpBox.Show();
 			
 			moduleForm.StatComGraphicPanel.Refresh();
 		}
@@ -807,7 +808,8 @@ namespace RaltaLia.Instruments.LVStatCom
 		}
 
 		/// <summary>
-		/// This instrument shows no meters, so the meter group is always hidden.
+		/// Hides the meter group; the graphic panel's UpdateMeters shows it again for the control
+		/// modes that have meters.
 		/// </summary>
 		private void UpdateMeterSetting()
 		{

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using RaltaLia.Settings;
-using RaltaLia.LVEmsCommon;
+using RaltaLia.LVDacEms.LVEmsCommon;
 using RaltaLia.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
 
