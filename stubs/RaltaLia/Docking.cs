@@ -168,14 +168,17 @@ namespace WeifenLuo.WinFormsUI.Docking
 					SendToBack();
 					break;
 				case DockState.DockRightAutoHide:
-					// Slid out over the other contents, beside its tab.
 					Dock = DockStyle.None;
-					Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Right;
-					Bounds = new Rectangle(dockPanel.ClientSize.Width - autoHideTab.Width - dockPanel.RightWidth, 0, dockPanel.RightWidth, dockPanel.ClientSize.Height);
-					BringToFront();
 					break;
 			}
 			Visible = !isHidden && (!autoHide || dockPanel.ActiveAutoHideContent == this);
+			if (autoHide)
+			{
+				// Slid out over the other contents, beside its tab.
+				Bounds = new Rectangle(dockPanel.ClientSize.Width - autoHideTab.Width - dockPanel.RightWidth, 0, dockPanel.RightWidth, dockPanel.ClientSize.Height);
+				Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Right;
+				BringToFront();
+			}
 			placing = false;
 		}
 
