@@ -43,9 +43,8 @@ namespace LVDacEmsHost
 		public readonly LVEmsGlobal.InputRangeE[] RangeE = new LVEmsGlobal.InputRangeE[4];
 		public readonly LVEmsGlobal.InputRangeI[] RangeI = new LVEmsGlobal.InputRangeI[4];
 
-		/// <summary>How many frames were sent, and the last ones.</summary>
+		/// <summary>How many frames were sent.</summary>
 		public int RefreshCount, MeteringCount;
-		public float[] LastFrame, LastMetering;
 
 		public Device(int index, string serialNumber)
 		{
@@ -134,7 +133,6 @@ namespace LVDacEmsHost
 			float id, iq, vdc;
 			GetStatComValues(out id, out iq, out vdc);
 			float[] values = { id * 100 + 400, iq * 100 + 400, vdc * 10 + 8000, 0 };
-			LastFrame = values;
 			RefreshCount++;
 			LVBasicAcqDataProvider.Publish(Index, LVAcqDataType.BasicLoadMeters, values);
 		}
@@ -168,9 +166,8 @@ namespace LVDacEmsHost
 						values.Add(vdc);
 				}
 			}
-			LastMetering = values.ToArray();
 			MeteringCount++;
-			LVBasicAcqDataProvider.Publish(Index, LVAcqDataType.Metering, LastMetering);
+			LVBasicAcqDataProvider.Publish(Index, LVAcqDataType.Metering, values.ToArray());
 		}
 
 		/// <summary>Every value of the module, a few lines.</summary>
