@@ -37,6 +37,29 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 		}
 
 		[Fact]
+		public void J20_ScadaModuleHandedBeforeAnyScadaViewIsTaken()
+		{
+			List<string> output = new List<string>();
+			Process host = Instrument.Run("LVDacEmsHost.exe", "9285", output);
+			try
+			{
+				Instrument.WaitFor(() => Has(output, "connected to LVStatCom"), 60);
+				host.StandardInput.WriteLine("scada 1");
+				host.StandardInput.WriteLine("state 1");
+				Instrument.WaitFor(() => Has(output, "module 1 serial"));
+				lock (output)
+					Assert.Equal("ok", output[output.FindIndex(line => line != null && line.StartsWith("module 1 serial")) - 1]);
+				host.StandardInput.WriteLine("close");
+				Assert.True(host.WaitForExit(30000));
+			}
+			finally
+			{
+				if (!host.HasExited)
+					host.Kill();
+			}
+		}
+
+		[Fact]
 		public void J13_CloseStopsWritesClosesSavesAndEnds()
 		{
 			List<string> output = new List<string>();
