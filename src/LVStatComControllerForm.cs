@@ -1,17 +1,17 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 using RaltaLia.Windows.Forms;
 using RaltaLia.Settings;
 using RaltaLia.Instruments.LVStatCom.Resources.Translation;
 using RaltaLia.LVDacEms.LVEmsCommon;
+using RaltaLia.Windows.GuiComponents;
 
 namespace RaltaLia.Instruments.LVStatCom
 {
 	/// <summary>
-	/// Window showing the controller of the current control mode.
+	/// Window showing the controller of the current control mode in its picture.
 	/// </summary>
-	public class LVStatComControllerForm : LVForm
+	public class LVStatComControllerForm : LVConnectionsForm
 	{
 		private LVStatComSettings settings;
 
@@ -29,19 +29,6 @@ namespace RaltaLia.Instruments.LVStatCom
 			// register settings event handlers :
 			settings["CtrlMode"].SettingsChanged += new SettingsHandler(OnSettingsChanged);
 		}
-		#endregion
-
-		#region [Properties]
-
-		/// <summary>
-		/// Gets/Sets the image being displayed
-		/// </summary>
-		public Image Picture
-		{
-			get { return pictureDiagram.Image; }
-			set { pictureDiagram.Image = value; }
-		}
-
 		#endregion
 
 		#region [Event handlers]
@@ -98,38 +85,21 @@ namespace RaltaLia.Instruments.LVStatCom
 		#region Windows Form Designer generated code
 		private void InitializeComponent()
 		{
-			this.pictureDiagram = new RaltaLia.Windows.Forms.LVSmoothImage();
-			((System.ComponentModel.ISupportInitialize)(this.pictureDiagram)).BeginInit();
 			this.SuspendLayout();
-			// 
-			// pictureDiagram
-			// 
-			this.pictureDiagram.BackColor = System.Drawing.SystemColors.Window;
-			this.pictureDiagram.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.pictureDiagram.Location = new System.Drawing.Point(0, 0);
-			this.pictureDiagram.Name = "pictureDiagram";
-			this.pictureDiagram.Size = new System.Drawing.Size(800, 340);
-			this.pictureDiagram.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
-			this.pictureDiagram.TabIndex = 0;
-			this.pictureDiagram.TabStop = false;
 			// 
 			// LVStatComControllerForm
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.ClientSize = new System.Drawing.Size(800, 340);
-			this.Controls.Add(this.pictureDiagram);
 			this.Name = "LVStatComControllerForm";
 			this.ShowIcon = false;
 			this.ShowInTaskbar = false;
 			this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
 			this.Text = "LVStatComControllerForm";
 			this.TopMost = true;
-			((System.ComponentModel.ISupportInitialize)(this.pictureDiagram)).EndInit();
 			this.ResumeLayout(false);
 		}
 		#endregion
-
-		private LVSmoothImage pictureDiagram;
 	}
 }

@@ -211,7 +211,11 @@ namespace RaltaLia.Settings
 
 		internal string Format
 		{
-			get { return Attribute<ValidationAttribute>() == null ? null : Attribute<ValidationAttribute>().Format; }
+			get
+			{
+				ValidationAttribute validation = Attribute<ValidationAttribute>();
+				return validation == null ? null : validation.Format;
+			}
 		}
 
 		internal object Step
