@@ -14,6 +14,22 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 				return output.Any(line => line != null && line.Contains(text));
 		}
 
+		/// <summary>The host stand-in on a port, once it has connected to the LVStatCom it launched.</summary>
+		private static Process StartHost(string port, List<string> output)
+		{
+			Process host = Instrument.Run("LVDacEmsHost.exe", port, output);
+			try
+			{
+				Instrument.WaitFor(() => Has(output, "connected to LVStatCom"), 60);
+			}
+			catch
+			{
+				host.Kill();
+				throw;
+			}
+			return host;
+		}
+
 		[Fact]
 		public void J02_StartAlone_OpensModule0OfTheHostOn9165And9230()
 		{
@@ -40,10 +56,9 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 		public void J20_ScadaModuleHandedBeforeAnyScadaViewIsTaken()
 		{
 			List<string> output = new List<string>();
-			Process host = Instrument.Run("LVDacEmsHost.exe", "9285", output);
+			Process host = StartHost("9285", output);
 			try
 			{
-				Instrument.WaitFor(() => Has(output, "connected to LVStatCom"), 60);
 				host.StandardInput.WriteLine("scada 1");
 				host.StandardInput.WriteLine("state 1");
 				Instrument.WaitFor(() => Has(output, "module 1 serial"));
@@ -63,10 +78,9 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 		public void J13_CloseStopsWritesClosesSavesAndEnds()
 		{
 			List<string> output = new List<string>();
-			Process host = Instrument.Run("LVDacEmsHost.exe", "9265", output);
+			Process host = StartHost("9265", output);
 			try
 			{
-				Instrument.WaitFor(() => Has(output, "connected to LVStatCom"), 60);
 				host.StandardInput.WriteLine("close");
 				Assert.True(host.WaitForExit(30000));
 				host.WaitForExit();
