@@ -37,7 +37,6 @@ namespace LVDacEmsHost
 		public readonly SortedDictionary<int, LVEmsGlobal.Input[]> MeteringInputs = new SortedDictionary<int, LVEmsGlobal.Input[]>();
 		public int NbSamplePerInput, NbCycles;
 		public readonly SortedDictionary<int, float> BaseFrequency = new SortedDictionary<int, float>();
-		public bool MeteringContinuous;
 
 		/// <summary>Input ranges E1-E4 and I1-I4, all HIGH at start.</summary>
 		public readonly LVEmsGlobal.InputRangeE[] RangeE = new LVEmsGlobal.InputRangeE[4];
@@ -140,7 +139,6 @@ namespace LVDacEmsHost
 		/// <summary>Sends one metering frame: one value per configured channel, in channel order.</summary>
 		public void SetStartMeteringAcq(bool continuous)
 		{
-			MeteringContinuous = continuous;
 			Device running = this;
 			foreach (Device device in Bench ?? new Device[0])
 			{
@@ -211,11 +209,6 @@ namespace LVDacEmsHost
 		public override object InitializeLifetimeService()
 		{
 			return null;
-		}
-
-		public object CreateInstance(Type interfaceType, object[] args)
-		{
-			return CreateMultiInstance(interfaceType, 0, args);
 		}
 
 		public object CreateMultiInstance(Type type, int index, object[] args)

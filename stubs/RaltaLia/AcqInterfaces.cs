@@ -8,8 +8,6 @@ namespace RaltaLia.AcqInterfaces
 	/// <summary>Served by the host (LVDacEmsAcq.rem) and by each instrument (its factory).</summary>
 	public interface IFactory
 	{
-		object CreateInstance(Type interfaceType, object[] args);
-
 		object CreateMultiInstance(Type type, int index, object[] args);
 
 		object GetMultiInstanceOf(Type type, int index);

@@ -12,12 +12,6 @@ namespace RaltaLia.Windows.Forms
 
 	public class KnobButtonEventArgs : EventArgs
 	{
-		public readonly float Value;
-
-		public KnobButtonEventArgs(float value)
-		{
-			Value = value;
-		}
 	}
 
 	public delegate void KnobButtonChanged(KnobButtonEventArgs e);
@@ -80,7 +74,7 @@ namespace RaltaLia.Windows.Forms
 			current = v;
 			Invalidate();
 			if (raise && ValueChanged != null)
-				ValueChanged(new KnobButtonEventArgs(v));
+				ValueChanged(new KnobButtonEventArgs());
 		}
 
 		/// <summary>Sets a value picked by the user, on a multiple of FineStep from MinValue.</summary>

@@ -202,14 +202,13 @@ namespace RaltaLia.LVDacEms.LVEmsCommon
 
 	public class LVAppSetting
 	{
-		public string Name;
 		public object Value;
 	}
 
 	/// <summary>The application's own settings; setting 0 is the language.</summary>
 	public class LVAppSettings
 	{
-		private readonly LVAppSetting[] settings = { new LVAppSetting { Name = "Language", Value = LVLanguage.GetLanguage() } };
+		private readonly LVAppSetting[] settings = { new LVAppSetting { Value = LVLanguage.GetLanguage() } };
 
 		public LVAppSetting this[int index]
 		{

@@ -1,5 +1,6 @@
 // Stand-in for the maker's RaltaLia.Localization library: the current language, and the
-// translation of every window that has registered its language provider.
+// translation of every window that has registered its language provider; and for its
+// RaltaLia.Net library: the port of a remoting URI.
 using System.Collections;
 using System.Globalization;
 using System.Reflection;

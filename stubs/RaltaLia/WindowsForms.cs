@@ -113,15 +113,24 @@ namespace RaltaLia.Windows.Forms
 	{
 	}
 
-	/// <summary>A property grid whose MouseWheel event is raised for a wheel over its rows.</summary>
+	/// <summary>A property grid whose MouseWheel event is raised once for a wheel over its rows.</summary>
 	public class LVPropertyGrid : PropertyGrid
 	{
-		public LVPropertyGrid()
+		private const int WM_MOUSEWHEEL = 0x020A;
+
+		/// <summary>
+		/// Mono passes the wheel message of the rows on to the grid, then to its parents: the grid
+		/// raises MouseWheel and keeps the message, as the rows' own grid does under Windows.
+		/// </summary>
+		protected override void WndProc(ref Message m)
 		{
-			foreach (Control child in Controls)
+			if (m.Msg != WM_MOUSEWHEEL)
 			{
-				child.MouseWheel += delegate(object sender, MouseEventArgs e) { OnMouseWheel(e); };
+				base.WndProc(ref m);
+				return;
 			}
+			long wParam = m.WParam.ToInt64(), lParam = m.LParam.ToInt64();
+			OnMouseWheel(new MouseEventArgs(MouseButtons.None, 0, (short)lParam, (short)(lParam >> 16), (short)(wParam >> 16)));
 		}
 
 		/// <summary>Draws the rows again and keeps the selected one (Mono's grid selects its first row).</summary>

@@ -437,11 +437,14 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 				grid.SelectedGridItem = root.GridItems.Cast<GridItem>().SelectMany(category => category.GridItems.Cast<GridItem>())
 					.Single(item => item.PropertyDescriptor.Name == "VdcRefCommand");
 			});
-			MethodInfo wheel = typeof(Control).GetMethod("OnMouseWheel", BindingFlags.Instance | BindingFlags.NonPublic);
+			// The display's wheel message goes to the grid's rows, which Mono passes on to their parents.
+			Control rows = (Control)typeof(PropertyGrid).GetField("property_grid_view", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(grid);
+			MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+			Action<int> wheel = notches => app.Ui(() => wndProc.Invoke(rows, new object[] { Message.Create(rows.Handle, 0x020A, (IntPtr)(notches * 120 << 16), IntPtr.Zero) }));
 			app.Set("VdcRefCommand", 200f);
-			app.Ui(() => wheel.Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.None, 0, 5, 5, 240) }));
-			Assert.Equal(220f, app.Device.VdcRefCommand);
-			app.Ui(() => wheel.Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.None, 0, 5, 5, 600) }));
+			wheel(1);
+			Assert.Equal(210f, app.Device.VdcRefCommand);
+			wheel(5);
 			Assert.Equal(250f, app.Device.VdcRefCommand);
 		}
 	}
