@@ -42,6 +42,9 @@ namespace LVDacEmsHost
 		public readonly LVEmsGlobal.InputRangeE[] RangeE = new LVEmsGlobal.InputRangeE[4];
 		public readonly LVEmsGlobal.InputRangeI[] RangeI = new LVEmsGlobal.InputRangeI[4];
 
+		/// <summary>Told of every error type written to the module (the host answers the view changes).</summary>
+		public Action<LVEmsGlobal.ErrorType> ErrorTypeSet;
+
 		/// <summary>How many frames were sent.</summary>
 		public int RefreshCount, MeteringCount;
 
@@ -77,7 +80,12 @@ namespace LVDacEmsHost
 		public void SetStatComDCBusVoltageKi(float value) { DCBusVoltageKi = value; }
 		public void SetStatComACBusVoltageKp(float value) { ACBusVoltageKp = value; }
 		public void SetStatComACBusVoltageKi(float value) { ACBusVoltageKi = value; }
-		public void SetErrorType9063(LVEmsGlobal.ErrorType error) { ErrorType = error; }
+		public void SetErrorType9063(LVEmsGlobal.ErrorType error)
+		{
+			ErrorType = error;
+			if (ErrorTypeSet != null)
+				ErrorTypeSet(error);
+		}
 		public void SetNbSamplePerInput(int nbSamples) { NbSamplePerInput = nbSamples; }
 		public void SetNbCycles(int nbCycles) { NbCycles = nbCycles; }
 

@@ -65,9 +65,25 @@ namespace LVDacEmsHost
 		/// <summary>Where the event lines are printed (null: nowhere).</summary>
 		public TextWriter Output = Console.Out;
 
+		/// <summary>The SCADA module index last handed to the instrument (scada N); -1 before any.</summary>
+		public int ScadaIndex = -1;
+
 		public Host()
 		{
 			Sink = new EventSink(this);
+			Devices[0].ErrorTypeSet = OnErrorType;
+		}
+
+		/// <summary>
+		/// The instrument tells its view changes through its 9063 (ErrScadaView, ErrNormalStatView):
+		/// the host hands it the SCADA module again, from its own thread, since the instrument waits
+		/// on the device call.
+		/// </summary>
+		private void OnErrorType(LVEmsGlobal.ErrorType error)
+		{
+			int index = ScadaIndex;
+			if (index >= 0 && (error == LVEmsGlobal.ErrorType.ErrScadaView || error == LVEmsGlobal.ErrorType.ErrNormalStatView))
+				ThreadPool.QueueUserWorkItem(delegate { Proxy.SetModuleIndexForScadaStatCom(index); });
 		}
 
 		public Device[] Devices
@@ -225,7 +241,8 @@ namespace LVDacEmsHost
 						Proxy.DAISlaveAvailable(bool.Parse(Word(words, 1)));
 						return "ok";
 					case "scada":
-						Proxy.SetModuleIndexForScadaStatCom(int.Parse(Word(words, 1)));
+						ScadaIndex = int.Parse(Word(words, 1));
+						Proxy.SetModuleIndexForScadaStatCom(ScadaIndex);
 						return "ok";
 					case "opened":
 						Proxy.SetDAIOpened(int.Parse(Word(words, 1)));

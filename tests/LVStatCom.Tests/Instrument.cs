@@ -93,6 +93,20 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 				Host.Events.Clear();
 		}
 
+		/// <summary>As the user does it: the host hands the SCADA module, then the SCADA view button.</summary>
+		public void EnterScada()
+		{
+			Proxy.DAISlaveAvailable(true);
+			Host.Execute("scada 1");
+			ClickButton(Form.DiagramPanel, "SCADA view");
+		}
+
+		public void LeaveScada()
+		{
+			ClickButton(Form.ScadaPanel, "Normal view");
+			Click(Panel.ContRefreshButton);
+		}
+
 		public bool HasEvent(string line)
 		{
 			lock (Host.Events)

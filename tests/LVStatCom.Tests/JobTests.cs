@@ -143,24 +143,10 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 			app.Ui(() => { app.Form.ConnectionsForm.Close(); app.Form.ControllerForm.Close(); });
 		}
 
-		private void EnterScada()
-		{
-			app.Proxy.DAISlaveAvailable(true);
-			app.ClickButton(app.Form.DiagramPanel, "SCADA view");
-			app.Proxy.SetModuleIndexForScadaStatCom(1);
-		}
-
-		private void LeaveScada()
-		{
-			app.ClickButton(app.Form.ScadaPanel, "Normal view");
-			app.Click(app.Panel.ContRefreshButton);
-			app.Proxy.SetModuleIndexForScadaStatCom(1);
-		}
-
 		[Fact]
-		public void J09_ScadaViewShowsTheSlaveModuleValues()
+		public void J09_ScadaViewShowsTheSlaveModuleValuesThenNormalViewTheMeters()
 		{
-			EnterScada();
+			app.EnterScada();
 			try
 			{
 				Assert.True(app.Form.ScadaPanel.Visible);
@@ -177,11 +163,13 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 			}
 			finally
 			{
-				LeaveScada();
+				app.LeaveScada();
 			}
 			Assert.True(app.Form.DiagramPanel.Visible);
 			Assert.Equal(DockState.DockRight, app.Form.StatComSettingsPanel.DockState);
 			Assert.Equal(LVEmsGlobal.ErrorType.ErrNormalStatView, app.Device.ErrorType);
+			app.Set("VdcRefCommand", 230f);
+			Refresh(() => Math.Abs(app.Panel.Meter3.Value - 230) < 0.01);
 		}
 
 		[Fact]
@@ -343,7 +331,7 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 		{
 			Device slave = app.Host.Devices[1];
 			app.Proxy.SetACNetwork(LVEmsGlobal.ACNetwork.Network_50Hz_400VRMS);
-			EnterScada();
+			app.EnterScada();
 			try
 			{
 				Instrument.WaitFor(() => slave.BaseFrequency.ContainsKey(0) && slave.BaseFrequency[0] == 50f);
@@ -352,7 +340,7 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 			}
 			finally
 			{
-				LeaveScada();
+				app.LeaveScada();
 			}
 		}
 

@@ -85,9 +85,7 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 		[Fact]
 		public void Scada_VoltageModeShowsVac_VarModeShowsReactivePower()
 		{
-			app.Proxy.DAISlaveAvailable(true);
-			app.ClickButton(app.Form.DiagramPanel, "SCADA view");
-			app.Proxy.SetModuleIndexForScadaStatCom(1);
+			app.EnterScada();
 			try
 			{
 				app.Set("VacRefCommand", 100f);
@@ -101,9 +99,7 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 			}
 			finally
 			{
-				app.ClickButton(app.Form.ScadaPanel, "Normal view");
-				app.Click(app.Panel.ContRefreshButton);
-				app.Proxy.SetModuleIndexForScadaStatCom(1);
+				app.LeaveScada();
 			}
 		}
 
