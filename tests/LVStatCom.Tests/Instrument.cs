@@ -78,13 +78,29 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 			Ui(() => Settings[name].Value = value);
 		}
 
-		/// <summary>Back to a stopped StatCom in DCCO, all input ranges high, Start unlocked.</summary>
+		/// <summary>
+		/// Back to a stopped StatCom in DCCO, all input ranges high, Start unlocked, no continuous
+		/// refresh, no SCADA module, the first AC network, and the 9063s' SCADA values unset.
+		/// </summary>
 		public void Reset()
 		{
-			for (int i = 0; i < 4; i++)
+			if (Panel.ContRefreshButton.Checked)
+				Click(Panel.ContRefreshButton);
+			Host.Execute("scada -1");
+			Proxy.SetACNetwork(LVEmsGlobal.ACNetwork.Network_60Hz_120VRMS);
+			foreach (Device device in Host.Devices)
 			{
-				Device.RangeE[i] = LVEmsGlobal.InputRangeE.InputRangeE_HIGH;
-				Device.RangeI[i] = LVEmsGlobal.InputRangeI.InputRangeI_HIGH;
+				for (int i = 0; i < 4; i++)
+				{
+					device.RangeE[i] = LVEmsGlobal.InputRangeE.InputRangeE_HIGH;
+					device.RangeI[i] = LVEmsGlobal.InputRangeI.InputRangeI_HIGH;
+				}
+				device.ErrorType = LVEmsGlobal.ErrorType.ErrNone;
+				device.NbSamplePerInput = device.NbCycles = device.MeteringCount = 0;
+				lock (device.MeteringInputs)
+					device.MeteringInputs.Clear();
+				lock (device.BaseFrequency)
+					device.BaseFrequency.Clear();
 			}
 			Set("StartStop", StartStopStatus.Stop);
 			Set("CtrlMode", LVEmsStatCom.CtrlMode.CtrlModeDCCO);
@@ -104,7 +120,6 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 		public void LeaveScada()
 		{
 			ClickButton(Form.ScadaPanel, "Normal view");
-			Click(Panel.ContRefreshButton);
 		}
 
 		public bool HasEvent(string line)

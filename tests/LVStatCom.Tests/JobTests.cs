@@ -82,15 +82,17 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 		}
 
 		[Fact]
-		public void J05_StartStopButtonPowersTheDeviceAndLocksTheMode()
+		public void J05_StartStopButtonPowersTheDeviceFollowsTheSettingAndLocksTheMode()
 		{
 			Start();
-			Assert.True(app.Panel.ButtonStartStop.Checked);
 			Assert.True(app.Settings["CtrlMode"].ReadOnly);
-			app.Click(app.Panel.ButtonStartStop);
-			Assert.False(app.Device.PowerOn);
+			app.Proxy.StopStatCom();
 			Assert.False(app.Panel.ButtonStartStop.Checked);
 			Assert.False(app.Settings["CtrlMode"].ReadOnly);
+			app.Set("StartStop", StartStopStatus.Start);
+			Assert.True(app.Panel.ButtonStartStop.Checked);
+			app.Click(app.Panel.ButtonStartStop);
+			Assert.False(app.Device.PowerOn);
 		}
 
 		[Fact]
@@ -123,12 +125,18 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 			Assert.True(app.MenuItem("View.ContinuousRefresh").Checked);
 			Instrument.WaitFor(() => app.Device.RefreshCount >= refreshes + 3);
 			app.Click(app.Panel.ContRefreshButton);
-			Assert.False(app.Panel.ContRefreshButton.Checked);
+			System.Threading.Thread.Sleep(700);
+			refreshes = app.Device.RefreshCount;
+			System.Threading.Thread.Sleep(1500);
+			Assert.Equal(refreshes, app.Device.RefreshCount);
 		}
 
 		[Fact]
-		public void J08_DiagramZoomsAndOpensConnectionsAndController()
+		public void J08_DiagramOfTheModeZoomsAndOpensConnectionsAndController()
 		{
+			Assert.Equal("StatCom - Voltage", app.Form.DiagramPanel.TabText);
+			app.Set("CtrlMode", CtrlMode.CtrlModeLGCO);
+			Assert.Equal("StatCom - Var", app.Form.DiagramPanel.TabText);
 			LVSmoothImage picture = Instrument.Find<LVSmoothImage>(app.Form.DiagramPanel).Single();
 			Assert.NotNull(picture.Image);
 			int width = picture.Width;
@@ -173,28 +181,39 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 		}
 
 		[Fact]
-		public void J10_WindowPicturesFollowTheModeAndClosingHides()
+		public void J10_WindowPicturesFollowTheModeAndViewAndClosingHides()
 		{
 			LVStatComConnectionsForm connections = app.Form.ConnectionsForm;
-			Image normal = connections.Picture;
-			app.Set("CtrlMode", CtrlMode.CtrlModeLGCO);
-			Assert.NotSame(normal, connections.Picture);
-			Image var = connections.Picture;
-			app.Ui(() => connections.ScadaView = true);
-			Assert.NotSame(var, connections.Picture);
-			app.Ui(() => connections.ScadaView = false);
-
-			Image controller = app.Form.ControllerForm.Picture;
-			app.Set("CtrlMode", CtrlMode.CtrlModeDCCO);
-			Assert.NotSame(controller, app.Form.ControllerForm.Picture);
-
+			LVStatComControllerForm controller = app.Form.ControllerForm;
 			LVStatComSchematicForm schematic = app.Form.SchematicForm;
-			app.Ui(() => { schematic.ScadaView = true; schematic.Show(); });
-			Image voltage = schematic.Picture;
+			app.ClickButton(app.Form.DiagramPanel, "Connections");
+			app.ClickButton(app.Form.DiagramPanel, "Controller");
+			Image[] voltage = { connections.Picture, controller.Picture };
 			app.Set("CtrlMode", CtrlMode.CtrlModeLGCO);
-			Assert.NotSame(voltage, schematic.Picture);
-			app.Ui(() => schematic.Close());
-			Assert.False(schematic.Visible || schematic.IsDisposed);
+			Assert.NotSame(voltage[0], connections.Picture);
+			Assert.NotSame(voltage[1], controller.Picture);
+
+			app.EnterScada();
+			try
+			{
+				Image var = connections.Picture;
+				app.ClickButton(app.Form.ScadaPanel, "Connections");
+				Assert.NotSame(var, connections.Picture);
+				app.ClickButton(app.Form.ScadaPanel, "Schematic");
+				Assert.True(schematic.Visible);
+				var = schematic.Picture;
+				app.Set("CtrlMode", CtrlMode.CtrlModeDCCO);
+				Assert.NotSame(var, schematic.Picture);
+			}
+			finally
+			{
+				app.LeaveScada();
+			}
+			foreach (Form window in new Form[] { connections, controller, schematic })
+			{
+				app.Ui(() => window.Close());
+				Assert.False(window.Visible || window.IsDisposed);
+			}
 		}
 
 		[Fact]
@@ -315,6 +334,10 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 			app.Proxy.StopStatCom();
 			Assert.False(app.Device.PowerOn);
 			Assert.Equal(StartStopStatus.Stop, app.Settings["StartStop"].Value);
+			Start();
+			app.Proxy.ReconnectStatCom();
+			Assert.False(app.Device.PowerOn);
+			Assert.Equal(StartStopStatus.Stop, app.Settings["StartStop"].Value);
 
 			app.Device.RangeI[2] = LVEmsGlobal.InputRangeI.InputRangeI_LOW;
 			app.Set("CtrlMode", CtrlMode.CtrlModeDCCO);
@@ -323,7 +346,6 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 				app.Host.Events.Clear();
 			app.Proxy.ReconnectStatCom();
 			Instrument.WaitFor(() => app.HasEvent("event RangeUpdateNeeded RangeStatComCO1 module 0"));
-			Assert.Equal(StartStopStatus.Stop, app.Settings["StartStop"].Value);
 		}
 
 		[Fact]

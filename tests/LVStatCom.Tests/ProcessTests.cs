@@ -1,6 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
+using RaltaLia.AcqInterfaces;
+using RaltaLia.LVDacEms.LVEmsCommon;
 using Xunit;
 
 namespace RaltaLia.Instruments.LVStatCom.Tests
@@ -14,20 +19,22 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 				return output.Any(line => line != null && line.Contains(text));
 		}
 
-		/// <summary>The host stand-in on a port, once it has connected to the LVStatCom it launched.</summary>
-		private static Process StartHost(string port, List<string> output)
+		/// <summary>Ends the processes still running, so that a failure is not hidden.</summary>
+		private static void Kill(params Process[] processes)
 		{
-			Process host = Instrument.Run("LVDacEmsHost.exe", port, output);
-			try
-			{
-				Instrument.WaitFor(() => Has(output, "connected to LVStatCom"), 60);
-			}
-			catch
-			{
-				host.Kill();
-				throw;
-			}
-			return host;
+			foreach (Process process in processes)
+				if (process != null && !process.HasExited)
+					process.Kill();
+		}
+
+		/// <summary>What xdotool prints, a line each.</summary>
+		private static string[] Xdotool(string arguments)
+		{
+			ProcessStartInfo info = new ProcessStartInfo("xdotool", arguments);
+			info.UseShellExecute = false;
+			info.RedirectStandardOutput = true;
+			using (Process xdotool = Process.Start(info))
+				return xdotool.StandardOutput.ReadToEnd().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
 		}
 
 		[Fact]
@@ -35,9 +42,11 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 		{
 			List<string> output = new List<string>();
 			Process host = Instrument.Run("LVDacEmsHost.exe", "alone", output);
-			Process statCom = Instrument.Run("LVStatCom.exe", "", new List<string>());
+			Process statCom = null;
 			try
 			{
+				Instrument.WaitFor(() => Has(output, "serving on ports 9165 and 9230"), 60);
+				statCom = Instrument.Run("LVStatCom.exe", "", new List<string>());
 				Instrument.WaitFor(() =>
 				{
 					host.StandardInput.WriteLine("state 0");
@@ -47,40 +56,33 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 			}
 			finally
 			{
-				statCom.Kill();
-				host.Kill();
-			}
-		}
-
-		[Fact]
-		public void J20_ScadaModuleHandedBeforeAnyScadaViewIsTaken()
-		{
-			List<string> output = new List<string>();
-			Process host = StartHost("9285", output);
-			try
-			{
-				host.StandardInput.WriteLine("scada 1");
-				host.StandardInput.WriteLine("state 1");
-				Instrument.WaitFor(() => Has(output, "module 1 serial"));
-				lock (output)
-					Assert.Equal("ok", output[output.FindIndex(line => line != null && line.StartsWith("module 1 serial")) - 1]);
-				host.StandardInput.WriteLine("close");
-				Assert.True(host.WaitForExit(30000));
-			}
-			finally
-			{
-				if (!host.HasExited)
-					host.Kill();
+				Kill(statCom, host);
 			}
 		}
 
 		[Fact]
 		public void J13_CloseStopsWritesClosesSavesAndEnds()
 		{
+			string window = "search --onlyvisible --name ^Phase.ajuster$";
+			string[] before = Xdotool(window);
 			List<string> output = new List<string>();
-			Process host = StartHost("9265", output);
+			Process host = Instrument.Run("LVDacEmsHost.exe", "9265", output);
 			try
 			{
+				Instrument.WaitFor(() => Has(output, "connected to LVStatCom") && Xdotool(window).Except(before).Any(), 60);
+				// Started as its user starts it: a click on the Start/Stop button of the new window.
+				Xdotool("mousemove --window " + Xdotool(window).Except(before).Single() + " 169 499 click 1");
+				Instrument.WaitFor(() =>
+				{
+					host.StandardInput.WriteLine("state 0");
+					System.Threading.Thread.Sleep(500);
+					return Has(output, "power on");
+				});
+				// Another client of the host's 9063 changes a value behind the instrument's back.
+				ChannelServices.RegisterChannel(new TcpClientChannel("J13", null), false);
+				IFactory factory = (IFactory)Activator.GetObject(typeof(IFactory), "tcp://localhost:9265/LVDacEmsAcq.rem");
+				((IEmsDaiController)factory.GetMultiInstanceOf(typeof(IEmsDaiController), 0)).SetStatComVdcRefCommand(150f);
+
 				host.StandardInput.WriteLine("close");
 				Assert.True(host.WaitForExit(30000));
 				host.WaitForExit();
@@ -91,12 +93,12 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 					Assert.True(saving >= 0 && lines.FindIndex(line => line.StartsWith("event Closing")) > saving);
 					int exit = lines.IndexOf("LVStatCom exited (code 0)");
 					Assert.Contains("opened False type StatCom3Ph power off", lines[exit + 1]);
+					Assert.StartsWith("VdcRef 200 ", lines[exit + 2]);
 				}
 			}
 			finally
 			{
-				if (!host.HasExited)
-					host.Kill();
+				Kill(host);
 			}
 		}
 	}

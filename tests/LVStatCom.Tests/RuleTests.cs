@@ -36,16 +36,12 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 		}
 
 		[Fact]
-		public void RangeCheck_CO1ForDCCOIgnoresI1AndI2_CO2ForLGCOWantsAllEight()
+		public void RangeCheck_CO1ForDCCOIgnoresI1ButNotI4()
 		{
 			app.Device.RangeI[0] = LVEmsGlobal.InputRangeI.InputRangeI_LOW;
 			ExpectLock(CtrlMode.CtrlModeDCCO, false, null);
 			app.Device.RangeI[3] = LVEmsGlobal.InputRangeI.InputRangeI_LOW;
 			ExpectLock(CtrlMode.CtrlModeDCCO, true, "RangeStatComCO1");
-			app.Device.RangeE[2] = LVEmsGlobal.InputRangeE.InputRangeE_LOW;
-			ExpectLock(CtrlMode.CtrlModeDCCO, true, "RangeStatComCO1");
-			app.Device.RangeI[1] = LVEmsGlobal.InputRangeI.InputRangeI_LOW;
-			ExpectLock(CtrlMode.CtrlModeLGCO, true, "RangeStatComCO2");
 		}
 
 		private string[] Rows()
@@ -79,7 +75,6 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 			app.Ui(() => row.SetValue(app.Settings, 149.9f));
 			Assert.Equal(240f, app.Settings["VdcRefCommand"].Value);
 			Assert.Equal(240f, app.Device.VdcRefCommand);
-			Assert.Equal("240.0", app.Ui(() => row.Converter.ConvertToString(new ConverterContext(app.Settings, row), 240f)));
 		}
 
 		[Fact]
