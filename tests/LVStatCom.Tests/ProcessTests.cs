@@ -19,6 +19,17 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 				return output.Any(line => line != null && line.Contains(text));
 		}
 
+		/// <summary>Asks the host for module 0's state until it prints the text.</summary>
+		private static void WaitForState(Process host, List<string> output, string text, int seconds)
+		{
+			Instrument.WaitFor(() =>
+			{
+				host.StandardInput.WriteLine("state 0");
+				System.Threading.Thread.Sleep(500);
+				return Has(output, text);
+			}, seconds);
+		}
+
 		/// <summary>Ends the processes still running, so that a failure is not hidden.</summary>
 		private static void Kill(params Process[] processes)
 		{
@@ -47,12 +58,7 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 			{
 				Instrument.WaitFor(() => Has(output, "serving on ports 9165 and 9230"), 60);
 				statCom = Instrument.Run("LVStatCom.exe", "", new List<string>());
-				Instrument.WaitFor(() =>
-				{
-					host.StandardInput.WriteLine("state 0");
-					System.Threading.Thread.Sleep(500);
-					return Has(output, "opened True");
-				}, 60);
+				WaitForState(host, output, "opened True", 60);
 			}
 			finally
 			{
@@ -72,12 +78,7 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 				Instrument.WaitFor(() => Has(output, "connected to LVStatCom") && Xdotool(window).Except(before).Any(), 60);
 				// Started as its user starts it: a click on the Start/Stop button of the new window.
 				Xdotool("mousemove --window " + Xdotool(window).Except(before).Single() + " 169 499 click 1");
-				Instrument.WaitFor(() =>
-				{
-					host.StandardInput.WriteLine("state 0");
-					System.Threading.Thread.Sleep(500);
-					return Has(output, "power on");
-				});
+				WaitForState(host, output, "power on", 10);
 				// Another client of the host's 9063 changes a value behind the instrument's back.
 				ChannelServices.RegisterChannel(new TcpClientChannel("J13", null), false);
 				IFactory factory = (IFactory)Activator.GetObject(typeof(IFactory), "tcp://localhost:9265/LVDacEmsAcq.rem");
