@@ -252,7 +252,7 @@ namespace RaltaLia.Instruments.LVStatCom
 				module = new LVStatComModule((IntPtr)Convert.ToInt32(args[1]), new LVStatComSettings(), port);
 				module.ClientPort = clientPort;
 				module.Initialize();
-				statCom = new RaltaLia.Instruments.LVStatCom.LVStatCom(module, args[0], args[1], Convert.ToInt32(args[4]));
+				statCom = new RaltaLia.Instruments.LVStatCom.LVStatCom(module, args[0], args[1], args.Length > 4 ? Convert.ToInt32(args[4]) : 0);
 			}
 			int index9063 = args.Length > 3 ? Convert.ToInt32(args[3]) : 0;
 			LVStatCom.module9063Index = index9063;

@@ -48,8 +48,10 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 				return xdotool.StandardOutput.ReadToEnd().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
 		}
 
-		[Fact]
-		public void J02_StartAlone_OpensModule0OfTheHostOn9165And9230()
+		[Theory]
+		[InlineData("")]
+		[InlineData("tcp://localhost:9165/LVDacEmsAcq.rem 0 9166")]
+		public void J02_StartAlone_OpensModule0OfTheHostOn9165And9230(string arguments)
 		{
 			List<string> output = new List<string>();
 			Process host = Instrument.Run("LVDacEmsHost.exe", "alone", output);
@@ -57,7 +59,7 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 			try
 			{
 				Instrument.WaitFor(() => Has(output, "serving on ports 9165 and 9230"), 60);
-				statCom = Instrument.Run("LVStatCom.exe", "", new List<string>());
+				statCom = Instrument.Run("LVStatCom.exe", arguments, new List<string>());
 				WaitForState(host, output, "opened True", 60);
 			}
 			finally
