@@ -125,10 +125,6 @@ namespace RaltaLia.Instruments.LVStatCom
 
 		public override void Dispose()
 		{
-			if (this.closingHandler != null)
-			{
-				this.closingHandler(new LVInstrumentEventArgs(this));
-			}
 			base.mMainForm.Closed -= new EventHandler(this.OnMainFormClosing);
 			base.mMainForm.Load -= new EventHandler(this.OnMainFormLoading);
 			this.module.Dispose();

@@ -94,6 +94,7 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 					List<string> lines = output.Where(line => line != null).ToList();
 					int saving = lines.FindIndex(line => line.StartsWith("event SavingState StatComType=0 CtrlMode=0"));
 					Assert.True(saving >= 0 && lines.FindIndex(line => line.StartsWith("event Closing")) > saving);
+					Assert.Single(lines, line => line.StartsWith("event Closing"));
 					int exit = lines.IndexOf("LVStatCom exited (code 0)");
 					Assert.Contains("opened False type StatCom3Ph power off", lines[exit + 1]);
 					Assert.StartsWith("VdcRef 200 ", lines[exit + 2]);
