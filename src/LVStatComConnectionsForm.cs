@@ -44,8 +44,11 @@ namespace RaltaLia.Instruments.LVStatCom
 
 		protected override void OnFormClosing(FormClosingEventArgs e)
 		{
-			e.Cancel = true;
-			base.Hide();
+			if (e.CloseReason == CloseReason.UserClosing)
+			{
+				e.Cancel = true;
+				base.Hide();
+			}
 		}
 
 		private void OnSettingsChanged(object obj, SettingEventArgs args)

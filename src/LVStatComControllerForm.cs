@@ -50,12 +50,15 @@ namespace RaltaLia.Instruments.LVStatCom
 
 		//---------------------------------------------------------------------
 		// NAME		: OnFormClosing
-		// DESCRIPTION  : keep form open during a closing event...
+		// DESCRIPTION  : keep form open during a user closing event...
 		//---------------------------------------------------------------------
 		protected override void OnFormClosing(FormClosingEventArgs e)
 		{
-			e.Cancel = true;
-			this.Hide();
+			if (e.CloseReason == CloseReason.UserClosing)
+			{
+				e.Cancel = true;
+				this.Hide();
+			}
 		}
 
 		private void OnSettingsChanged(object obj, SettingEventArgs args)

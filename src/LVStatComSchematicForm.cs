@@ -86,15 +86,19 @@ namespace RaltaLia.Instruments.LVStatCom
 
 		//---------------------------------------------------------------------
 		// NAME		: OnFormClosing
-		// DESCRIPTION  : keep form open during a closing event...
+		// DESCRIPTION  : keep form open during a user closing event...
 		//---------------------------------------------------------------------
 		protected override void OnFormClosing(FormClosingEventArgs e)
 		{
-			// Cancelling the close and hiding keeps this single instance alive, so its CtrlMode
-			// subscription and image stay valid and it can be shown again; skipping the cancel
-			// would dispose the form while settings still hold its handler.
-			e.Cancel = true;
-			this.Hide();
+			// Cancelling the user's close and hiding keeps this single instance alive, so its
+			// CtrlMode subscription and image stay valid and it can be shown again; skipping the
+			// cancel would dispose the form while settings still hold its handler. Any other close
+			// (application exit, system shutdown) goes through.
+			if (e.CloseReason == CloseReason.UserClosing)
+			{
+				e.Cancel = true;
+				this.Hide();
+			}
 		}
 
 		/// <summary>

@@ -213,6 +213,10 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 			{
 				app.Ui(() => window.Close());
 				Assert.False(window.Visible || window.IsDisposed);
+				// Only the user's close is turned into hiding: a system shutdown goes through.
+				FormClosingEventArgs shutdown = new FormClosingEventArgs(CloseReason.WindowsShutDown, false);
+				app.Ui(() => typeof(Form).GetMethod("OnFormClosing", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, new object[] { shutdown }));
+				Assert.False(shutdown.Cancel);
 			}
 		}
 
