@@ -233,8 +233,11 @@ namespace RaltaLia.Instruments.LVStatCom
 			moduleForm  = (LVStatComModuleForm)LVStatCom.GetApp().MainForm;
 			
 			// SetValueNoEvent restores the knob from the setting without raising ValueChanged, so
-			// the setting is not written back to itself.
+			// the setting is not written back to itself. Both knobs then take their limits and
+			// values from the settings, and the second one shows only in DCCO mode.
 			moduleForm.StatComGraphicPanel.FirstKnobButton.SetValueNoEvent((float)moduleForm.SettingsStatCom["VdcRefCommand"].Value);
+			moduleForm.SettingsStatCom.UpdateKnobSetting();
+			moduleForm.SettingsStatCom.UpdateSecondKnobSetting();
 
 			// These subscriptions keep the meters and the start/stop button in step with the
 			// settings, whichever side changes them.

@@ -747,7 +747,7 @@ namespace RaltaLia.Instruments.LVStatCom
 		/// is 150 to 250 in the validation attribute. The group box is hidden while it is set, then
 		/// shown again.
 		/// </summary>
-		private void UpdateKnobSetting()
+		internal void UpdateKnobSetting()
 		{
 			LVStatComModule module = (LVStatComModule)LVStatCom.GetApp().Module;
 			LVStatComModuleForm moduleForm = (LVStatComModuleForm)module.ModuleForm;
@@ -773,7 +773,7 @@ namespace RaltaLia.Instruments.LVStatCom
 			moduleForm.StatComGraphicPanel.Refresh();
 		}
 
-		private void UpdateSecondKnobSetting()
+		internal void UpdateSecondKnobSetting()
 		{
 			LVStatComModule module = (LVStatComModule)LVStatCom.GetApp().Module;
 			LVStatComModuleForm moduleForm = (LVStatComModuleForm)module.ModuleForm;

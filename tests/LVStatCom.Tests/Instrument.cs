@@ -26,6 +26,8 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 		public const int Port = 9365;
 		public readonly Host Host = new Host();
 		public readonly LVStatComModuleForm Form;
+		/// <summary>The Vac knob as the window loaded, before any test moved it.</summary>
+		public readonly float SecondKnobAtLoad;
 
 		public Instrument()
 		{
@@ -40,6 +42,7 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 			Host.Connect(Port + 1);
 			WaitFor(() => HasEvent("event Loaded instance 0"));
 			Form = (LVStatComModuleForm)LVStatCom.GetApp().MainForm;
+			SecondKnobAtLoad = Ui(() => Panel.SecondKnobButton.Value);
 		}
 
 		public Device Device

@@ -74,6 +74,7 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 		[Fact]
 		public void J04_KnobsSetTheReferences()
 		{
+			Assert.Equal(83f, app.SecondKnobAtLoad);
 			app.Ui(() => app.Panel.FirstKnobButton.Value = 230f);
 			Assert.Equal(230f, app.Settings["VdcRefCommand"].Value);
 			Assert.Equal(230f, app.Device.VdcRefCommand);
