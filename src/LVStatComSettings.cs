@@ -821,8 +821,9 @@ namespace RaltaLia.Instruments.LVStatCom
 		}
 
 		/// <summary>
-		/// Runs on a System.Timers thread, not the UI thread. It stops the timer before checking
-		/// ranges and restarts it at the end, so checks never overlap while a message box is open.
+		/// Fires on a System.Timers thread and is handed to the UI thread, because it changes
+		/// controls and shows dialogs. It stops the timer before checking ranges and restarts it at
+		/// the end, so checks never overlap while a message box is open.
 		/// Once StatComType or CtrlMode has started the timer, it keeps polling every second.
 		/// </summary>
 		private void OnTimerRange(object source, System.Timers.ElapsedEventArgs e)
@@ -830,6 +831,11 @@ namespace RaltaLia.Instruments.LVStatCom
 			LVStatCom app = (LVStatCom)LVApp.GetApp(typeof(LVStatCom));
 			LVModule module = LVStatCom.GetApp().Module;
 			LVStatComModuleForm moduleForm = (LVStatComModuleForm)module.ModuleForm;
+			if (moduleForm.InvokeRequired)
+			{
+				moduleForm.Invoke(new System.Timers.ElapsedEventHandler(this.OnTimerRange), new object[] { source, e });
+				return;
+			}
 
 			LVEmsStatCom.FunctionType statComType = (LVEmsStatCom.FunctionType)this["StatComType"].Value;
 			LVEmsStatCom.CtrlMode ctrlMode = (LVEmsStatCom.CtrlMode)this["CtrlMode"].Value;
@@ -839,8 +845,8 @@ namespace RaltaLia.Instruments.LVStatCom
 			
 			rangeTimer.Stop();
 
-			// The culture is set on each timer tick because this worker thread does not take the
-			// UI culture, and the warning strings below are read from localized resources.
+			// The culture is set on each timer tick because the warning strings below are read
+			// from localized resources in the present language.
 			Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CreateSpecificCulture(LVLanguage.GetLanguage());
 
 			LVEmsGlobal.InputRangeE rangeInputE1 = emsDaiController.GetInputRangeSettingE((int)LVEmsGlobal.ChannelE.ChannelE_E1);

@@ -99,15 +99,24 @@ namespace RaltaLia.Instruments.LVStatCom.Tests
 		[Fact]
 		public void J06_WrongRangeStopsAndLocksStartAndAsksTheHost()
 		{
-			app.Set("CtrlMode", CtrlMode.CtrlModeLGCO);
-			Instrument.WaitFor(() => app.Panel.ButtonStartStop.Enabled);
-			Start();
-			app.Device.RangeI[0] = LVEmsGlobal.InputRangeI.InputRangeI_LOW;
-			Instrument.WaitFor(() => !app.Device.PowerOn && !app.Panel.ButtonStartStop.Enabled && app.Settings["StartStop"].ReadOnly);
-			Assert.Equal(StartStopStatus.Stop, app.Settings["StartStop"].Value);
-			Assert.True(app.HasEvent("event RangeUpdateNeeded RangeStatComCO2 module 0"));
-			app.Device.RangeI[0] = LVEmsGlobal.InputRangeI.InputRangeI_HIGH;
-			Instrument.WaitFor(() => app.Panel.ButtonStartStop.Enabled && !app.Settings["StartStop"].ReadOnly);
+			// The check changes the window's controls, which only its own thread may do.
+			Control.CheckForIllegalCrossThreadCalls = true;
+			try
+			{
+				app.Set("CtrlMode", CtrlMode.CtrlModeLGCO);
+				Instrument.WaitFor(() => app.Panel.ButtonStartStop.Enabled);
+				Start();
+				app.Device.RangeI[0] = LVEmsGlobal.InputRangeI.InputRangeI_LOW;
+				Instrument.WaitFor(() => !app.Device.PowerOn && !app.Panel.ButtonStartStop.Enabled && app.Settings["StartStop"].ReadOnly);
+				Assert.Equal(StartStopStatus.Stop, app.Settings["StartStop"].Value);
+				Assert.True(app.HasEvent("event RangeUpdateNeeded RangeStatComCO2 module 0"));
+				app.Device.RangeI[0] = LVEmsGlobal.InputRangeI.InputRangeI_HIGH;
+				Instrument.WaitFor(() => app.Panel.ButtonStartStop.Enabled && !app.Settings["StartStop"].ReadOnly);
+			}
+			finally
+			{
+				Control.CheckForIllegalCrossThreadCalls = false;
+			}
 		}
 
 		[Fact]
