@@ -631,6 +631,8 @@ namespace RaltaLia.Instruments.LVStatCom
         /// </summary>
         private void OnClosing(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            // Continuous refresh ends with the window, so no refresh follows CloseStatCom.
+            timerRefresh.Stop();
             LVStatComSettings moduleSettings = (((LVStatComModuleForm)((LVStatCom)LVStatCom.GetApp()).MainForm).SettingsStatCom);
             LVModule moduleApp = LVStatCom.GetApp().Module;
             IFactory ModuleFactory = moduleApp.AcqFactory;
