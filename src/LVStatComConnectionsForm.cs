@@ -21,7 +21,7 @@ namespace RaltaLia.Instruments.LVStatCom
 		{
 			this.InitializeComponent();
 			base.PictureDiagram.Image = Images.StatCom_Voltage;
-			this.settings = ((LVStatComModuleForm)((LVApp)LVStatCom.GetApp()).MainForm).SettingsStatCom;
+			this.settings = ((LVStatComModuleForm)LVStatCom.GetApp().MainForm).SettingsStatCom;
 			this.settings["StatComType"].SettingsChanged += this.OnSettingsChanged;
 			this.settings["CtrlMode"].SettingsChanged += this.OnSettingsChanged;
 		}
@@ -106,7 +106,7 @@ namespace RaltaLia.Instruments.LVStatCom
 			base.AutoScaleMode = AutoScaleMode.Font;
 			base.ClientSize = new Size(800, 340);
 			base.Name = "LVStatComConnectionsForm";
-			((LVForm)this).mHelpProvider.SetShowHelp(this, true);
+			this.mHelpProvider.SetShowHelp(this, true);
 			base.ShowIcon = false;
 			base.ShowInTaskbar = false;
 			base.SizeGripStyle = SizeGripStyle.Hide;

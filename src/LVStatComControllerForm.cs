@@ -21,7 +21,7 @@ namespace RaltaLia.Instruments.LVStatCom
 			InitializeComponent();
 
 			// retrieve setting objects :
-			settings = ((LVStatComModuleForm)((LVApp)LVStatCom.GetApp()).MainForm).SettingsStatCom;
+			settings = ((LVStatComModuleForm)LVStatCom.GetApp().MainForm).SettingsStatCom;
 
 			// initialize image :
 			this.SelectImageFromCtrlMode();

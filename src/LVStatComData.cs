@@ -50,7 +50,7 @@ namespace RaltaLia.Instruments.LVStatCom
         {
             float f = 0.0f;
             // 1 channel * 4 floats
-            Int16 nbFloatsPerChannel = (Int16)(4);
+            Int16 nbFloatsPerChannel = 4;
             float[] datas = new float[nbFloatsPerChannel];
 
             // Any channel other than 0 returns four zeros, the array's default values.

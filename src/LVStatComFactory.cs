@@ -21,7 +21,7 @@ namespace RaltaLia.Instruments.LVStatCom
 			switch (name)
 			{
 				case "IInstrument":
-					result = (LVStatCom)LVApp.GetApp(typeof(LVStatCom));
+					result = LVApp.GetApp(typeof(LVStatCom));
 					break;
 				case "IWindowsFormProxy":
 					Form mainForm = LVStatCom.GetApp().MainForm;

@@ -81,7 +81,7 @@ namespace RaltaLia.Instruments.LVStatCom
 			LVStatComSerializable lvstatComSerializable = new LVStatComSerializable();
 			LVStatComSettings settingsStatCom = ((LVStatComModuleForm)this.mInstrumentMainForm).SettingsStatCom;
 			module.GetSettings(ref lvstatComSerializable, settingsStatCom);
-			return lvstatComSerializable as IEmsSerializable;
+			return lvstatComSerializable;
 		}
 
 		public override void SetSettings(IEmsSerializable statComDeserialize, string daiVersion)

@@ -178,7 +178,7 @@ namespace RaltaLia.Instruments.LVStatCom
 		
 		public void UpdateKnobsAndMetersPosition()
 		{
-			LVStatComModule requestingModule		= (LVStatComModule)LVStatCom.GetApp().Module;
+			LVStatComModule requestingModule		= LVStatCom.GetApp().Module;
 			LVStatComModuleForm  moduleForm			= (LVStatComModuleForm)requestingModule.ModuleForm;
 			FunctionType statComType = (FunctionType)this.moduleForm.SettingsStatCom["StatComType"].Value;
 			
@@ -290,7 +290,7 @@ namespace RaltaLia.Instruments.LVStatCom
 		/// </summary>
 		private void OnButtonShowConnections(object sender, EventArgs e)
 		{
-			LVStatComModule requestingModule		= (LVStatComModule)LVStatCom.GetApp().Module;
+			LVStatComModule requestingModule		= LVStatCom.GetApp().Module;
 			LVStatComModuleForm  moduleForm			= (LVStatComModuleForm)requestingModule.ModuleForm;
 			
 			moduleForm.ConnectionsForm.Show();		

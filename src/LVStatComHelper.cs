@@ -58,8 +58,8 @@ namespace RaltaLia.Instruments.LVStatCom
                     // settings expect.
                     settings["StatComType"].Value = (LVEmsStatCom.FunctionType)statComDeserialize.StatComType;
                     settings["CtrlMode"].Value = (LVEmsStatCom.CtrlMode)statComDeserialize.CtrlMode;
-                    settings["VdcRefCommand"].Value = (float)statComDeserialize.VdcRefCommand;
-                    settings["VacRefCommand"].Value = (float)statComDeserialize.VacRefCommand;
+                    settings["VdcRefCommand"].Value = statComDeserialize.VdcRefCommand;
+                    settings["VacRefCommand"].Value = statComDeserialize.VacRefCommand;
                     settings["PhaseAjuster"].Value = statComDeserialize.PhaseAjuster;
                     ///
                     /// On démarre jamais l'instrument

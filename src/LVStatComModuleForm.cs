@@ -337,7 +337,7 @@ namespace RaltaLia.Instruments.LVStatCom
         {
             // Gets the settings through the application's main form, which is this form in a
             // normal run, and passes them the new AC network.
-            LVStatComSettings statCom = (((LVStatComModuleForm)((LVStatCom)LVStatCom.GetApp()).MainForm).SettingsStatCom);
+            LVStatComSettings statCom = (((LVStatComModuleForm)LVStatCom.GetApp().MainForm).SettingsStatCom);
 
             statCom.SetACNetwork(network);
             this.Refresh();
@@ -349,7 +349,7 @@ namespace RaltaLia.Instruments.LVStatCom
 
         public void SetModule9063Index(int index)
         {
-            LVStatComSettings statCom = (((LVStatComModuleForm)((LVStatCom)LVStatCom.GetApp()).MainForm).SettingsStatCom);
+            LVStatComSettings statCom = (((LVStatComModuleForm)LVStatCom.GetApp().MainForm).SettingsStatCom);
 
             LVModule moduleApp = LVStatCom.GetApp().Module;
             LVEmsCommon.IEmsDaiController m9063 = (LVEmsCommon.IEmsDaiController)moduleApp.AcqFactory.GetMultiInstanceOf(typeof(LVEmsCommon.IEmsDaiController), index);
@@ -633,16 +633,16 @@ namespace RaltaLia.Instruments.LVStatCom
         {
             // Continuous refresh ends with the window, so no refresh follows CloseStatCom.
             timerRefresh.Stop();
-            LVStatComSettings moduleSettings = (((LVStatComModuleForm)((LVStatCom)LVStatCom.GetApp()).MainForm).SettingsStatCom);
+            LVStatComSettings moduleSettings = (((LVStatComModuleForm)LVStatCom.GetApp().MainForm).SettingsStatCom);
             LVModule moduleApp = LVStatCom.GetApp().Module;
             IFactory ModuleFactory = moduleApp.AcqFactory;
             // The controller is looked up again from module9063Index so that CloseStatCom goes to
             // the module currently selected, even if the index changed after Load.
             moduleEms = (LVEmsCommon.IEmsDaiController)ModuleFactory.GetMultiInstanceOf(typeof(LVEmsCommon.IEmsDaiController), module9063Index);
 
-            IntPtr parentWnd = ((LVStatCom)LVStatCom.GetApp()).GetWndParent();
+            IntPtr parentWnd = LVStatCom.GetApp().GetWndParent();
             Win32.SetActiveWindow(parentWnd.ToInt32());
-            Win32.SetFocus(((LVStatCom)LVStatCom.GetApp()).GetWndParent().ToInt32());
+            Win32.SetFocus(LVStatCom.GetApp().GetWndParent().ToInt32());
             // The module is stopped before WriteAllSettings so the stored StartStop value is
             // always Stop and the next session does not start running.
             moduleSettings["StartStop"].Value = StartStopStatus.Stop;

@@ -30,7 +30,7 @@ namespace RaltaLia.Instruments.LVStatCom
 			pictureDiagram.Image = Images.StatCom_Voltage_Scada_Schematic;
 
 			// retrieve setting objects :
-			settings = ((LVStatComModuleForm)((LVApp)LVStatCom.GetApp()).MainForm).SettingsStatCom; 
+			settings = ((LVStatComModuleForm)LVStatCom.GetApp().MainForm).SettingsStatCom; 
 
 			// register settings event handlers :
 			settings["CtrlMode"].SettingsChanged += new SettingsHandler(OnSettingsChanged);

@@ -152,8 +152,8 @@ namespace RaltaLia.Instruments.LVStatCom
 		[ReadOnly(false)]
 		[DefaultValue(0)]
 		[TypeConverter(typeof(IntTypeConverter))]
-		[Validation(typeof(int), (int)-90, (int)90, "0", false)]
-		[Step((int)10, (int)1)]
+		[Validation(typeof(int), -90, 90, "0", false)]
+		[Step(10, 1)]
 		public int PhaseAjuster
 		{
 			get
@@ -749,7 +749,7 @@ namespace RaltaLia.Instruments.LVStatCom
 		/// </summary>
 		internal void UpdateKnobSetting()
 		{
-			LVStatComModule module = (LVStatComModule)LVStatCom.GetApp().Module;
+			LVStatComModule module = LVStatCom.GetApp().Module;
 			LVStatComModuleForm moduleForm = (LVStatComModuleForm)module.ModuleForm;
 			
 			LVEmsStatCom.FunctionType statComType = (LVEmsStatCom.FunctionType)this["StatComType"].Value;
@@ -775,7 +775,7 @@ namespace RaltaLia.Instruments.LVStatCom
 
 		internal void UpdateSecondKnobSetting()
 		{
-			LVStatComModule module = (LVStatComModule)LVStatCom.GetApp().Module;
+			LVStatComModule module = LVStatCom.GetApp().Module;
 			LVStatComModuleForm moduleForm = (LVStatComModuleForm)module.ModuleForm;
 			
 			LVEmsStatCom.FunctionType statComType = (LVEmsStatCom.FunctionType)this["StatComType"].Value;
@@ -813,7 +813,7 @@ namespace RaltaLia.Instruments.LVStatCom
 		/// </summary>
 		private void UpdateMeterSetting()
 		{
-			LVStatComModule module = (LVStatComModule)LVStatCom.GetApp().Module;
+			LVStatComModule module = LVStatCom.GetApp().Module;
 			LVStatComModuleForm moduleForm = (LVStatComModuleForm)module.ModuleForm;
 						
 			moduleForm.StatComGraphicPanel.MetersGroupBox.Hide();

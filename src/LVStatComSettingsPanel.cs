@@ -82,7 +82,7 @@ namespace RaltaLia.Instruments.LVStatCom
             {
                 // The cast throws if MainForm is another form type. Only a null MainForm reaches
                 // the null return.
-                LVStatComModuleForm comModule = (LVStatComModuleForm)((LVApp)LVStatCom.GetApp()).MainForm;
+                LVStatComModuleForm comModule = (LVStatComModuleForm)LVStatCom.GetApp().MainForm;
                 if (comModule != null)
                 {
                     return comModule.SettingsStatCom;
