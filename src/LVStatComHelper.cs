@@ -32,7 +32,10 @@ namespace RaltaLia.Instruments.LVStatCom
         #endregion
 
         #region Methods
-        private delegate void MethodInvoker_AssignValuesToSettings(LVStatComSettings settings, LVStatComSerializable statComDeserialize);        public void AssignValuesToSettings(            LVStatComSettings settings, LVStatComSerializable statComDeserialize)
+        private delegate void MethodInvoker_AssignValuesToSettings(LVStatComSettings settings, LVStatComSerializable statComDeserialize);
+
+        public void AssignValuesToSettings(
+            LVStatComSettings settings, LVStatComSerializable statComDeserialize)
         {
             // Form location and size may only be set on the UI thread, so a call from any other
             // thread is re-posted to the main form and returns before the values are applied.
