@@ -43,17 +43,16 @@ namespace RaltaLia.Instruments.LVStatCom
 		{
 			if (this.mInstrumentMainForm.InvokeRequired)
 			{
-				object[] args;
-				object[] array = args = new object[]
+				object[] args = new object[]
 				{
 					instrument,
 					instrumentName,
 					setting
 				};
 				this.mInstrumentMainForm.Invoke(new LVAppFormProxy.GetTableSettingThreadSafe(this.GetTableSetting), args);
-				instrument = (string)array[0];
-				instrumentName = (string)array[1];
-				setting = (ArrayList)array[2];
+				instrument = (string)args[0];
+				instrumentName = (string)args[1];
+				setting = (ArrayList)args[2];
 				return;
 			}
 			((LVStatComModuleForm)this.mInstrumentMainForm).GetTableSetting(ref instrument, ref instrumentName, ref setting);
@@ -63,13 +62,12 @@ namespace RaltaLia.Instruments.LVStatCom
 		{
 			if (this.mInstrumentMainForm.InvokeRequired)
 			{
-				object[] args;
-				object[] array2 = args = new object[]
+				object[] args = new object[]
 				{
 					data
 				};
 				this.mInstrumentMainForm.Invoke(new LVAppFormProxy.GetTableDataThreadSafe(this.GetTableData), args);
-				data = (ArrayList)array2[0];
+				data = (ArrayList)args[0];
 				return;
 			}
 			((LVStatComModuleForm)this.mInstrumentMainForm).GetTableData(ref data);

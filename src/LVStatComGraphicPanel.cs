@@ -157,9 +157,6 @@ namespace RaltaLia.Instruments.LVStatCom
 		}
 		public void SetMeterData(float[] data)
 		{
-			FunctionType statComType = (FunctionType)this.moduleForm.SettingsStatCom["StatComType"].Value;
-			CtrlMode ctrlMode = (CtrlMode)this.moduleForm.SettingsStatCom["CtrlMode"].Value;
-
 			// Precondition: data holds at least three values, ordered meter1, meter2, meter3. Each
 			// raw value is offset and scaled before display. For example, 500 on data[0] gives
 			// (500 - 400) / 100 = 1.00, and 8500 on data[2] gives (8500 - 8000) / 10 = 50.0.
@@ -178,10 +175,6 @@ namespace RaltaLia.Instruments.LVStatCom
 		
 		public void UpdateKnobsAndMetersPosition()
 		{
-			LVStatComModule requestingModule		= LVStatCom.GetApp().Module;
-			LVStatComModuleForm  moduleForm			= (LVStatComModuleForm)requestingModule.ModuleForm;
-			FunctionType statComType = (FunctionType)this.moduleForm.SettingsStatCom["StatComType"].Value;
-			
 			// Controls are laid out left to right, and each visible knob group box takes 111
 			// pixels. With both knobs visible, the second box goes at 123, the label at 228, the
 			// button at 250 and the meters at 311. With neither visible, the meters start at 89.

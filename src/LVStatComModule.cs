@@ -88,7 +88,7 @@ namespace RaltaLia.Instruments.LVStatCom
         #region Methods
         public void GetSettings(ref LVStatComSerializable statComSerialize, LVStatComSettings settings)
         {
-            LVStatComHelper helper = new LVStatComHelper(
+            new LVStatComHelper(
                 ref statComSerialize,settings);
         }
 
@@ -97,7 +97,7 @@ namespace RaltaLia.Instruments.LVStatCom
         /// </summary>
         public void SetSettings(LVStatComSerializable statComDeserialize, LVStatComSettings settings)
         {
-            LVStatComHelper helper = new LVStatComHelper(statComDeserialize,settings);
+            new LVStatComHelper(statComDeserialize,settings);
         }
         #endregion
 

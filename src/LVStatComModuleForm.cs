@@ -195,10 +195,7 @@ namespace RaltaLia.Instruments.LVStatCom
         /// </summary>
         public void GetTableSetting(ref string instrument, ref string instrumentName, ref ArrayList setting)
         {
-            LVRecordSetting recordSetting = new LVRecordSetting();
-
-            LVEmsStatCom.FunctionType functionType = (LVEmsStatCom.FunctionType)(settings["StatComType"].Value);
-            LVEmsStatCom.CtrlMode controlType = (LVEmsStatCom.CtrlMode)(settings["CtrlMode"].Value);
+            LVRecordSetting recordSetting;
 
             instrument = LVStatCom.GetApp().GetType().Name;
             instrumentName = Strings.LKEY_120;
@@ -254,13 +251,6 @@ namespace RaltaLia.Instruments.LVStatCom
         /// </summary>
         public void GetTableData(ref ArrayList data)
         {
-            LVModule moduleApp = LVStatCom.GetApp().Module;
-            string instrument = LVStatCom.GetApp().GetType().Name;
-
-            LVRecordData recordData = new LVRecordData();
-            LVEmsStatCom.FunctionType functionType = (LVEmsStatCom.FunctionType)(settings["StatComType"].Value);
-            LVEmsStatCom.CtrlMode controlType = (LVEmsStatCom.CtrlMode)(settings["CtrlMode"].Value);
-
             data.Clear();
 
             if (statComGraphic.Meter1.Visible)
@@ -789,7 +779,7 @@ namespace RaltaLia.Instruments.LVStatCom
         private void AddRecord(ref ArrayList data, string text, string obj)
         {
             string instrument = LVStatCom.GetApp().GetType().Name;
-            LVRecordData recordData = new LVRecordData();
+            LVRecordData recordData;
 
             float val;
 

@@ -362,9 +362,7 @@ namespace RaltaLia.Instruments.LVStatCom
             // This controller is used only by "RefreshScadaMeters". With the default index of -1,
             // that case would ask the factory for instance -1.
             IEmsDaiController emsDaiControllerDual = (IEmsDaiController)factory.GetMultiInstanceOf(typeof(IEmsDaiController), module9063DualIndex);
-            
-            // This local shadows the statComType field.
-            LVEmsStatCom.FunctionType statComType = (LVEmsStatCom.FunctionType)this["StatComType"].Value;
+
 			LVEmsGlobal.ErrorType errorValue = LVEmsGlobal.ErrorType.ErrNone;
 			ArrayList inputs;
 
@@ -497,11 +495,6 @@ namespace RaltaLia.Instruments.LVStatCom
 		/// </summary>
 		public override void WriteAllSettings()
 		{
-			LVApp app = LVStatCom.GetApp();
-			LVStatComModule module = (LVStatComModule)app.Module; 
-			IFactory factory = module.AcqFactory;
-			IEmsDaiController emsDaiController = (IEmsDaiController)factory.GetMultiInstanceOf(typeof(IEmsDaiController), module9063Index);
-		
 			this.WriteSetting("StartStop");
 			this.WriteSetting("CtrlMode");
 			this.WriteSetting("VdcRefCommand");
@@ -588,8 +581,6 @@ namespace RaltaLia.Instruments.LVStatCom
 			LVApp app = LVStatCom.GetApp();
 			LVStatComModule module = (LVStatComModule)app.Module; 
 			LVStatComModuleForm moduleForm = (LVStatComModuleForm)module.ModuleForm;
-			IFactory factory = module.AcqFactory;
-			IEmsDaiController emsDaiController = (IEmsDaiController)factory.GetMultiInstanceOf(typeof(IEmsDaiController), module9063Index);
 		
 			// The changed value goes to the device first. The UI work below may then set other
 			// settings, such as StartStop, CtrlMode or the gains, and each of those re-enters this
@@ -661,8 +652,6 @@ namespace RaltaLia.Instruments.LVStatCom
 			LVApp app = LVStatCom.GetApp();
 			LVStatComModule module = (LVStatComModule)app.Module; 
 			LVStatComModuleForm moduleForm = (LVStatComModuleForm)module.ModuleForm;
-			IFactory factory = module.AcqFactory;
-			IEmsDaiController emsDaiController = (IEmsDaiController)factory.GetMultiInstanceOf(typeof(IEmsDaiController), module9063Index);
 		
 			this["StartStop"].Visible = false;
 			this["CtrlMode"].Visible = false;
@@ -677,8 +666,6 @@ namespace RaltaLia.Instruments.LVStatCom
 			this["DCBusVoltageKi"].Visible = false;
 			this["ACBusVoltageKp"].Visible = false;
 			this["ACBusVoltageKi"].Visible = false;
-
-			LVEmsStatCom.FunctionType statComType = (LVEmsStatCom.FunctionType)this.statComType;
 
 			switch(statComType)
 			{
@@ -751,9 +738,6 @@ namespace RaltaLia.Instruments.LVStatCom
 		{
 			LVStatComModule module = LVStatCom.GetApp().Module;
 			LVStatComModuleForm moduleForm = (LVStatComModuleForm)module.ModuleForm;
-			
-			LVEmsStatCom.FunctionType statComType = (LVEmsStatCom.FunctionType)this["StatComType"].Value;
-			LVEmsStatCom.CtrlMode ctrlMode = (LVEmsStatCom.CtrlMode)this["CtrlMode"].Value;
 
 			Type stringTable = typeof(RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings);
 
@@ -777,9 +761,6 @@ namespace RaltaLia.Instruments.LVStatCom
 		{
 			LVStatComModule module = LVStatCom.GetApp().Module;
 			LVStatComModuleForm moduleForm = (LVStatComModuleForm)module.ModuleForm;
-			
-			LVEmsStatCom.FunctionType statComType = (LVEmsStatCom.FunctionType)this["StatComType"].Value;
-			LVEmsStatCom.CtrlMode ctrlMode = (LVEmsStatCom.CtrlMode)this["CtrlMode"].Value;
 
 			Type stringTable = typeof(RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings);
 
