@@ -179,9 +179,9 @@ namespace RaltaLia.Instruments.LVStatCom
 
 		private static void InitRemoteService(Type instrumentType, Type instrumentFactoryType, int portNumber)
 		{
-			string text = instrumentType.FullName + ".Channel";
+			string channelName = instrumentType.FullName + ".Channel";
 			IDictionary dictionary = new Hashtable();
-			dictionary["name"] = text;
+			dictionary["name"] = channelName;
 			dictionary["port"] = portNumber;
 			dictionary["rejectRemoteRequests"] = true;
 			BinaryServerFormatterSinkProvider binaryServerFormatterSinkProvider = new BinaryServerFormatterSinkProvider();
@@ -193,12 +193,12 @@ namespace RaltaLia.Instruments.LVStatCom
 
 		private void OnMainFormLoading(object sender, EventArgs e)
 		{
-			int num = 0;
-			while (this.loadedHandler == null && num < 10)
+			int attempts = 0;
+			while (this.loadedHandler == null && attempts < 10)
 			{
 				Application.DoEvents();
 				Thread.Sleep(100);
-				num++;
+				attempts++;
 			}
 			if (this.loadedHandler != null)
 			{
@@ -222,9 +222,9 @@ namespace RaltaLia.Instruments.LVStatCom
 			{
 				LVStatComModule module = LVStatCom.GetApp().Module;
 				LVStatComSettings settingsStatCom = ((LVStatComModuleForm)module.ModuleForm).SettingsStatCom;
-				LVStatComSerializable lvstatComSerializable = new LVStatComSerializable();
-				module.GetSettings(ref lvstatComSerializable, settingsStatCom);
-				this.savingStateHandler(new LVSavedStateEventArgs(lvstatComSerializable, lvstatComSerializable.GetType()));
+				LVStatComSerializable statComSerializable = new LVStatComSerializable();
+				module.GetSettings(ref statComSerializable, settingsStatCom);
+				this.savingStateHandler(new LVSavedStateEventArgs(statComSerializable, statComSerializable.GetType()));
 			}
 		}
 

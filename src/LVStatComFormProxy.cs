@@ -76,10 +76,10 @@ namespace RaltaLia.Instruments.LVStatCom
 		public override IEmsSerializable GetSettings()
 		{
 			LVStatComModule module = LVStatCom.GetApp().Module;
-			LVStatComSerializable lvstatComSerializable = new LVStatComSerializable();
+			LVStatComSerializable statComSerializable = new LVStatComSerializable();
 			LVStatComSettings settingsStatCom = ((LVStatComModuleForm)this.mInstrumentMainForm).SettingsStatCom;
-			module.GetSettings(ref lvstatComSerializable, settingsStatCom);
-			return lvstatComSerializable;
+			module.GetSettings(ref statComSerializable, settingsStatCom);
+			return statComSerializable;
 		}
 
 		public override void SetSettings(IEmsSerializable statComDeserialize, string daiVersion)

@@ -201,16 +201,16 @@ namespace RaltaLia.Instruments.LVStatCom
 		{
 			base.OnTranslate(paramSender, paramEvent);
 
-			Type	resourceManager = typeof (Strings);
+			Type	stringTable = typeof (Strings);
 
 			// Translate the meter gruop box.
-			LVThreadSafe.SetPropertyFromResKey(this.metersGroupBox, resourceManager, "Meter", "Text", null);
-			LVThreadSafe.SetPropertyFromResKey(this.labelStartStop, resourceManager, "StartStop", "Text", null);
-			LVThreadSafe.SetPropertyFromResKey(this.firstKnobGrpBox, resourceManager, "FiringAngle", "Text", null);
+			LVThreadSafe.SetPropertyFromResKey(this.metersGroupBox, stringTable, "Meter", "Text", null);
+			LVThreadSafe.SetPropertyFromResKey(this.labelStartStop, stringTable, "StartStop", "Text", null);
+			LVThreadSafe.SetPropertyFromResKey(this.firstKnobGrpBox, stringTable, "FiringAngle", "Text", null);
 			// These keys are applied through the text properties of this panel, so they go through
 			// LVThreadSafe.SetText.
-			LVThreadSafe.SetPropertyFromResKey(this, resourceManager, "VdcRefCommandBtn", "FirstKnobGrpBoxText", null);
-			LVThreadSafe.SetPropertyFromResKey(this, resourceManager, "VacRefCommandBtn", "SecondKnobGrpBoxText", null);
+			LVThreadSafe.SetPropertyFromResKey(this, stringTable, "VdcRefCommandBtn", "FirstKnobGrpBoxText", null);
+			LVThreadSafe.SetPropertyFromResKey(this, stringTable, "VacRefCommandBtn", "SecondKnobGrpBoxText", null);
 			// UpdateMeters runs again after translation so the meter descriptions are reloaded in
 			// the new language.
 			this.UpdateMeters();
@@ -294,7 +294,7 @@ namespace RaltaLia.Instruments.LVStatCom
 		/// </summary>
 		private void OnSettingsChanged(object obj, SettingEventArgs args)
 		{
-			LVStatCom currentModule = (LVStatCom)LVApp.GetApp(typeof(LVStatCom));
+			LVStatCom statCom = (LVStatCom)LVApp.GetApp(typeof(LVStatCom));
 
 			// Check which settings has changed.
 			switch(args.Setting.Name)
@@ -306,7 +306,7 @@ namespace RaltaLia.Instruments.LVStatCom
 					this.UpdateMeters();
 					// A change of type or control mode also changes which data the module must
 					// acquire, so the module is told to resend its settings.
-					currentModule.SendSettingsForDataTableChanged();
+					statCom.SendSettingsForDataTableChanged();
 					break;
 				}
 				
@@ -371,7 +371,7 @@ namespace RaltaLia.Instruments.LVStatCom
 		/// </summary>
 		private void UpdateMeters()
 		{
-			Type resourceManager = typeof(Strings);
+			Type stringTable = typeof(Strings);
 
 			// Everything starts hidden, so OpenLoop, and any mode without a case below, shows no
 			// meter group.
@@ -393,7 +393,7 @@ namespace RaltaLia.Instruments.LVStatCom
 
 					this.meter1.MeterType = new LVMeterType("IdRectInv", 0, new LVStatComCurrentFunction(CurrentMode.DC));
 					this.meter1.Precision = "#0.00";
-					LVThreadSafe.SetPropertyFromResKey(this.meter1, resourceManager, "IdRectInv", "Description", null);
+					LVThreadSafe.SetPropertyFromResKey(this.meter1, stringTable, "IdRectInv", "Description", null);
 					// The meter's MeterType and mode must be set before UpdateMode so that it
 					// picks up the new function.
 					this.meter1.Modes.CurrentModeIndex = 0;
@@ -403,7 +403,7 @@ namespace RaltaLia.Instruments.LVStatCom
 
 					this.meter2.MeterType = new LVMeterType("IqRectInv", 0, new LVStatComCurrentFunction(CurrentMode.DC));
 					this.meter2.Precision = "#0.00";
-					LVThreadSafe.SetPropertyFromResKey(this.meter2, resourceManager, "IqRectInv", "Description", null);
+					LVThreadSafe.SetPropertyFromResKey(this.meter2, stringTable, "IqRectInv", "Description", null);
 					this.meter2.Modes.CurrentModeIndex = 0;
 					this.meter2.UpdateMode();
 
@@ -411,7 +411,7 @@ namespace RaltaLia.Instruments.LVStatCom
 
 					this.meter3.MeterType = new LVMeterType("Voltage", 0, new LVStatComVoltageFunction(VoltageModeSel.DC));
 					this.meter3.Precision = "#0.0";
-					LVThreadSafe.SetPropertyFromResKey(this.meter3, resourceManager, "DCBusVoltage", "Description", null);
+					LVThreadSafe.SetPropertyFromResKey(this.meter3, stringTable, "DCBusVoltage", "Description", null);
 					
 					this.meter3.Modes.CurrentModeIndex = 1;
 					this.meter3.UpdateMode();

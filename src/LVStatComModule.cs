@@ -13,7 +13,7 @@ namespace RaltaLia.Instruments.LVStatCom
     /// </summary>
     public class LVStatComModule : LVModule, IInitializable
     {
-        #region Memeber variables
+        #region Member variables
         protected LVStatComModuleForm moduleForm;
         protected IntPtr mParentWindow;
 
@@ -183,10 +183,10 @@ namespace RaltaLia.Instruments.LVStatCom
             
             // The provider must be created through the service's factory to get the instance bound
             // to this module index.
-            LVStatCom module = (LVStatCom)LVApp.GetApp(typeof(LVStatCom));
+            LVStatCom statCom = (LVStatCom)LVApp.GetApp(typeof(LVStatCom));
             
             LVBasicAcqDataProvider acqDataProvider = null;
-            RaltaLia.AcqInterfaces.IFactory acqFactory = module.AcqFactory;
+            RaltaLia.AcqInterfaces.IFactory acqFactory = statCom.AcqFactory;
 
             acqDataProvider = (LVBasicAcqDataProvider)acqFactory.CreateMultiInstance(
                 typeof(LVBasicAcqDataProvider), module9063Index, null);
@@ -197,10 +197,10 @@ namespace RaltaLia.Instruments.LVStatCom
         protected IAcqDataProvider InitializeDataScada()
         {
 
-            LVStatCom module = (LVStatCom)LVApp.GetApp(typeof(LVStatCom));
+            LVStatCom statCom = (LVStatCom)LVApp.GetApp(typeof(LVStatCom));
 
             LVBasicAcqDataProvider acqDataProvider = null;
-            RaltaLia.AcqInterfaces.IFactory acqFactory = module.AcqFactory;
+            RaltaLia.AcqInterfaces.IFactory acqFactory = statCom.AcqFactory;
 
             // Same index as InitializeData but receiving the SCADA data type.
             acqDataProvider = (LVBasicAcqDataProvider)acqFactory.CreateMultiInstance(
@@ -212,10 +212,10 @@ namespace RaltaLia.Instruments.LVStatCom
         protected IAcqDataProvider InitializeDataScada2()
         {
 
-            LVStatCom module = (LVStatCom)LVApp.GetApp(typeof(LVStatCom));
+            LVStatCom statCom = (LVStatCom)LVApp.GetApp(typeof(LVStatCom));
 
             LVBasicAcqDataProvider acqDataProvider = null;
-            RaltaLia.AcqInterfaces.IFactory acqFactory = module.AcqFactory;
+            RaltaLia.AcqInterfaces.IFactory acqFactory = statCom.AcqFactory;
 
             acqDataProvider = (LVBasicAcqDataProvider)acqFactory.CreateMultiInstance(
                 typeof(LVBasicAcqDataProvider), module9063DualIndex, null);

@@ -327,9 +327,9 @@ namespace RaltaLia.Instruments.LVStatCom
         {
             // Gets the settings through the application's main form, which is this form in a
             // normal run, and passes them the new AC network.
-            LVStatComSettings statCom = (((LVStatComModuleForm)LVStatCom.GetApp().MainForm).SettingsStatCom);
+            LVStatComSettings statComSettings = (((LVStatComModuleForm)LVStatCom.GetApp().MainForm).SettingsStatCom);
 
-            statCom.SetACNetwork(network);
+            statComSettings.SetACNetwork(network);
             this.Refresh();
         }
 
@@ -339,7 +339,7 @@ namespace RaltaLia.Instruments.LVStatCom
 
         public void SetModule9063Index(int index)
         {
-            LVStatComSettings statCom = (((LVStatComModuleForm)LVStatCom.GetApp().MainForm).SettingsStatCom);
+            LVStatComSettings statComSettings = (((LVStatComModuleForm)LVStatCom.GetApp().MainForm).SettingsStatCom);
 
             LVModule moduleApp = LVStatCom.GetApp().Module;
             LVEmsCommon.IEmsDaiController m9063 = (LVEmsCommon.IEmsDaiController)moduleApp.AcqFactory.GetMultiInstanceOf(typeof(LVEmsCommon.IEmsDaiController), index);
@@ -354,7 +354,7 @@ namespace RaltaLia.Instruments.LVStatCom
             toolStripStatusLabelConnectState.Text = Strings.StateConnected;
             toolStripStatusLabelConnectState.ForeColor = Color.Black;
 
-            statCom.SetModule9063Index(module9063Index);
+            statComSettings.SetModule9063Index(module9063Index);
         }
 
         public void SetConnectionState(string sn, LVEmsGlobal.ConnectionState state)
@@ -590,11 +590,11 @@ namespace RaltaLia.Instruments.LVStatCom
         private void OnLoad(object sender, System.EventArgs e)
         {
             LVModule moduleApp = LVStatCom.GetApp().Module;
-            IFactory ModuleFactory = moduleApp.AcqFactory;
+            IFactory moduleFactory = moduleApp.AcqFactory;
             // The controller is resolved here from module9063Index, so SetModule9063Index must run
             // before the form loads; Initialize and OnClosing both dereference moduleEms and
             // depend on this assignment.
-            moduleEms = (LVEmsCommon.IEmsDaiController)ModuleFactory.GetMultiInstanceOf(typeof(LVEmsCommon.IEmsDaiController), module9063Index);
+            moduleEms = (LVEmsCommon.IEmsDaiController)moduleFactory.GetMultiInstanceOf(typeof(LVEmsCommon.IEmsDaiController), module9063Index);
             diagramPanel = new LVStatComDiagramPanel();
             diagramPanel.DockAreas = DockAreas.Document;
             diagramPanel.Show(dockPanel, DockState.Document);
@@ -625,10 +625,10 @@ namespace RaltaLia.Instruments.LVStatCom
             timerRefresh.Stop();
             LVStatComSettings moduleSettings = (((LVStatComModuleForm)LVStatCom.GetApp().MainForm).SettingsStatCom);
             LVModule moduleApp = LVStatCom.GetApp().Module;
-            IFactory ModuleFactory = moduleApp.AcqFactory;
+            IFactory moduleFactory = moduleApp.AcqFactory;
             // The controller is looked up again from module9063Index so that CloseStatCom goes to
             // the module currently selected, even if the index changed after Load.
-            moduleEms = (LVEmsCommon.IEmsDaiController)ModuleFactory.GetMultiInstanceOf(typeof(LVEmsCommon.IEmsDaiController), module9063Index);
+            moduleEms = (LVEmsCommon.IEmsDaiController)moduleFactory.GetMultiInstanceOf(typeof(LVEmsCommon.IEmsDaiController), module9063Index);
 
             IntPtr parentWnd = LVStatCom.GetApp().GetWndParent();
             Win32.SetActiveWindow(parentWnd.ToInt32());
@@ -776,7 +776,7 @@ namespace RaltaLia.Instruments.LVStatCom
 			return;
 		}
 
-        private void AddRecord(ref ArrayList data, string text, string obj)
+        private void AddRecord(ref ArrayList data, string text, string value)
         {
             string instrument = LVStatCom.GetApp().GetType().Name;
             LVRecordData recordData;
@@ -788,7 +788,7 @@ namespace RaltaLia.Instruments.LVStatCom
             // throwing.
             try
             {
-                val = Convert.ToSingle(obj);
+                val = Convert.ToSingle(value);
             }
             catch
             {

@@ -14,7 +14,7 @@ namespace RaltaLia.Instruments.LVStatCom
         private PropertyBag selectedBag = new PropertyBag();
         private string serialNumber = "";
 
-        public LVStatComSettingsPanel(System.Reflection.Assembly assmbly, string ressources, string key)
+        public LVStatComSettingsPanel(System.Reflection.Assembly assembly, string ressources, string key)
             : this()
         {
             strRes = ressources;
@@ -23,7 +23,7 @@ namespace RaltaLia.Instruments.LVStatCom
             // With an empty resource name or key, the title keeps its designer text.
             if (strRes != "" && strKey != "")
             {
-                this.Text = Setting.GetText(assmbly, strRes, strKey);
+                this.Text = Setting.GetText(assembly, strRes, strKey);
             }
         }
 
@@ -82,10 +82,10 @@ namespace RaltaLia.Instruments.LVStatCom
             {
                 // The cast throws if MainForm is another form type. Only a null MainForm reaches
                 // the null return.
-                LVStatComModuleForm comModule = (LVStatComModuleForm)LVStatCom.GetApp().MainForm;
-                if (comModule != null)
+                LVStatComModuleForm moduleForm = (LVStatComModuleForm)LVStatCom.GetApp().MainForm;
+                if (moduleForm != null)
                 {
-                    return comModule.SettingsStatCom;
+                    return moduleForm.SettingsStatCom;
                 }
                 return null;
             }

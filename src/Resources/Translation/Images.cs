@@ -23,7 +23,7 @@ namespace RaltaLia.Instruments.LVStatCom.Resources.Translation
         /// Computed once when the class is first used, from the folder of the entry executable,
         /// with a trailing backslash.
         /// </summary>
-        static string entryAssemblyName = Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location) + "\\";
+        static string entryAssemblyFolder = Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location) + "\\";
         #endregion
 
         #region Properties
@@ -47,7 +47,7 @@ namespace RaltaLia.Instruments.LVStatCom.Resources.Translation
             {
                 // Folder per language under the executable folder, giving a path such as "<exe
                 // folder>\fr\LVStatCom.ExternalRes.dll".
-                return entryAssemblyName + Culture + res;
+                return entryAssemblyFolder + Culture + res;
             }
         }
 
@@ -70,7 +70,7 @@ namespace RaltaLia.Instruments.LVStatCom.Resources.Translation
                 catch (FileNotFoundException e)
                 {
                     /// Par défaut, on charge le "en".
-                    assembly = Assembly.LoadFrom(entryAssemblyName + "en" + "\\" + res);
+                    assembly = Assembly.LoadFrom(entryAssemblyFolder + "en" + "\\" + res);
                     // The "en" fallback path is built with an extra backslash before res, and if
                     // it is also missing its FileNotFoundException is not caught.
                     Trace.WriteLine("LVStatComImageRes: " + e.ToString());
