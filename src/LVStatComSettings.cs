@@ -73,7 +73,7 @@ namespace RaltaLia.Instruments.LVStatCom
 
 		[Browsable(true)]
 		[Localizable(true)]
-		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", 2, "LKEY_124", "LKEY_123", "")]
+		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", FunctionSelectionOrder, "LKEY_124", "LKEY_123", "")]
 		[ReadOnly(false)]
 		[DefaultValue(LVEmsStatCom.FunctionType.StatCom3Ph)]
 		[TypeConverter(typeof(EnumerationConverter))]
@@ -93,7 +93,7 @@ namespace RaltaLia.Instruments.LVStatCom
 
 		[Browsable(true)]
 		[Localizable(true)]
-		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", 1, "LKEY_125", "ControlMode", "")]
+		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "ControlMode", "")]
 		[ReadOnly(false)]
 		[DefaultValue(LVEmsStatCom.CtrlMode.CtrlModeDCCO)]
 		[TypeConverter(typeof(EnumerationConverter))]
@@ -110,7 +110,7 @@ namespace RaltaLia.Instruments.LVStatCom
 		}
 		[Browsable(true)]
 		[Localizable(true)]
-		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", 1, "LKEY_125", "VdcRefCommand", "")]
+		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "VdcRefCommand", "")]
 		[ReadOnly(false)]
 		[DefaultValue(200.0f)]
 		[TypeConverter(typeof(FloatTypeConverter))]
@@ -129,7 +129,7 @@ namespace RaltaLia.Instruments.LVStatCom
 		}
 		[Browsable(true)]
 		[Localizable(true)]
-		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", 1, "LKEY_125", "VacRefCommand", "")]
+		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "VacRefCommand", "")]
 		[ReadOnly(false)]
 		[DefaultValue(83.0f)]
 		[TypeConverter(typeof(FloatTypeConverter))]
@@ -148,7 +148,7 @@ namespace RaltaLia.Instruments.LVStatCom
 		}
 		[Browsable(true)]
 		[Localizable(true)]
-		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", 1, "LKEY_125", "PhaseAjuster", "")]
+		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "PhaseAjuster", "")]
 		[ReadOnly(false)]
 		[DefaultValue(0)]
 		[TypeConverter(typeof(IntTypeConverter))]
@@ -167,7 +167,7 @@ namespace RaltaLia.Instruments.LVStatCom
 		}
 		[Browsable(true)]
 		[Localizable(true)]
-		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", 1, "LKEY_125", "ActiveCurrentKp", "")]
+		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "ActiveCurrentKp", "")]
 		[ReadOnly(false)]
 		[DefaultValue(0.1f)]
 		[TypeConverter(typeof(FloatTypeConverter))]
@@ -186,7 +186,7 @@ namespace RaltaLia.Instruments.LVStatCom
 		}
 		[Browsable(true)]
 		[Localizable(true)]
-		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", 1, "LKEY_125", "ActiveCurrentKi", "")]
+		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "ActiveCurrentKi", "")]
 		[ReadOnly(false)]
 		[DefaultValue(4.0f)]
 		[TypeConverter(typeof(FloatTypeConverter))]
@@ -205,7 +205,7 @@ namespace RaltaLia.Instruments.LVStatCom
 		}
 		[Browsable(true)]
 		[Localizable(true)]
-		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", 1, "LKEY_125", "ReactiveCurrentKp", "")]
+		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "ReactiveCurrentKp", "")]
 		[ReadOnly(false)]
 		[DefaultValue(0.3f)]
 		[TypeConverter(typeof(FloatTypeConverter))]
@@ -224,7 +224,7 @@ namespace RaltaLia.Instruments.LVStatCom
 		}
 		[Browsable(true)]
 		[Localizable(true)]
-		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", 1, "LKEY_125", "ReactiveCurrentKi", "")]
+		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "ReactiveCurrentKi", "")]
 		[ReadOnly(false)]
 		[DefaultValue(10.0f)]
 		[TypeConverter(typeof(FloatTypeConverter))]
@@ -243,7 +243,7 @@ namespace RaltaLia.Instruments.LVStatCom
 		}
 		[Browsable(true)]
 		[Localizable(true)]
-		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", 1, "LKEY_125", "DCBusVoltageKp", "")]
+		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "DCBusVoltageKp", "")]
 		[ReadOnly(false)]
 		[DefaultValue(5.0f)]
 		[TypeConverter(typeof(FloatTypeConverter))]
@@ -262,7 +262,7 @@ namespace RaltaLia.Instruments.LVStatCom
 		}
 		[Browsable(true)]
 		[Localizable(true)]
-		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", 1, "LKEY_125", "DCBusVoltageKi", "")]
+		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "DCBusVoltageKi", "")]
 		[ReadOnly(false)]
 		[DefaultValue(10.0f)]
 		[TypeConverter(typeof(FloatTypeConverter))]
@@ -281,7 +281,7 @@ namespace RaltaLia.Instruments.LVStatCom
 		}
 		[Browsable(true)]
 		[Localizable(true)]
-		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", 1, "LKEY_125", "ACBusVoltageKp", "")]
+		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "ACBusVoltageKp", "")]
 		[ReadOnly(false)]
 		[DefaultValue(2.5f)]
 		[TypeConverter(typeof(FloatTypeConverter))]
@@ -300,7 +300,7 @@ namespace RaltaLia.Instruments.LVStatCom
 		}
 		[Browsable(true)]
 		[Localizable(true)]
-		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", 1, "LKEY_125", "ACBusVoltageKi", "")]
+		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "ACBusVoltageKi", "")]
 		[ReadOnly(false)]
 		[DefaultValue(10.0f)]
 		[TypeConverter(typeof(FloatTypeConverter))]
@@ -322,7 +322,7 @@ namespace RaltaLia.Instruments.LVStatCom
 
 		[Browsable(true)]
 		[Localizable(true)]
-		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", 1, "LKEY_125", "LKEY_129", "")]
+		[Translation("RaltaLia.Instruments.LVStatCom.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "LKEY_129", "")]
 		[ReadOnly(false)]
 		[DefaultValue(StartStopStatus.Stop)]
 		[TypeConverter(typeof(EnumerationConverter))]
