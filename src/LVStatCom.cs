@@ -233,13 +233,13 @@ namespace RaltaLia.Instruments.LVStatCom
 		{
 			LVLanguage.InitializeResourceManager();
 			Application.EnableVisualStyles();
-			RaltaLia.Instruments.LVStatCom.LVStatCom statCom;
+			LVStatCom statCom;
 			LVStatComModule module;
 			if (args.Length < 3)
 			{
 				module = new LVStatComModule(IntPtr.Zero, new LVStatComSettings(), 9230);
 				module.Initialize();
-				statCom = new RaltaLia.Instruments.LVStatCom.LVStatCom(module, "tcp://localhost:" + 9165.ToString() + "/LVDacEmsAcq.rem", "", 0);
+				statCom = new LVStatCom(module, "tcp://localhost:9165/LVDacEmsAcq.rem", "", 0);
 			}
 			else
 			{
@@ -248,7 +248,7 @@ namespace RaltaLia.Instruments.LVStatCom
 				module = new LVStatComModule((IntPtr)Convert.ToInt32(args[1]), new LVStatComSettings(), port);
 				module.ClientPort = clientPort;
 				module.Initialize();
-				statCom = new RaltaLia.Instruments.LVStatCom.LVStatCom(module, args[0], args[1], args.Length > 4 ? Convert.ToInt32(args[4]) : 0);
+				statCom = new LVStatCom(module, args[0], args[1], args.Length > 4 ? Convert.ToInt32(args[4]) : 0);
 			}
 			int index9063 = args.Length > 3 ? Convert.ToInt32(args[3]) : 0;
 			LVStatCom.module9063Index = index9063;

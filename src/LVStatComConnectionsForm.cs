@@ -53,14 +53,10 @@ namespace RaltaLia.Instruments.LVStatCom
 
 		private void OnSettingsChanged(object obj, SettingEventArgs args)
 		{
-			if (!(args.Setting.Name == "StatComType"))
+			if (args.Setting.Name == "StatComType" || args.Setting.Name == "CtrlMode")
 			{
-				if (!(args.Setting.Name == "CtrlMode"))
-				{
-					return;
-				}
+				this.SelectImageFromStatComType();
 			}
-			this.SelectImageFromStatComType();
 		}
 
 		private void SelectImageFromStatComType()
