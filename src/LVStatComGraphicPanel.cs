@@ -225,10 +225,9 @@ namespace RaltaLia.Instruments.LVStatCom
 			// having run first.
 			moduleForm  = (LVStatComModuleForm)LVStatCom.GetApp().MainForm;
 			
-			// SetValueNoEvent restores the knob from the setting without raising ValueChanged, so
-			// the setting is not written back to itself. Both knobs then take their limits and
-			// values from the settings, and the second one shows only in DCCO mode.
-			moduleForm.StatComGraphicPanel.FirstKnobButton.SetValueNoEvent((float)moduleForm.SettingsStatCom["VdcRefCommand"].Value);
+			// Both knobs take their limits and values from the settings, and the second one shows
+			// only in DCCO mode. The values go through SetValueNoEvent, which raises no
+			// ValueChanged, so the settings are not written back to themselves.
 			moduleForm.SettingsStatCom.UpdateKnobSetting();
 			moduleForm.SettingsStatCom.UpdateSecondKnobSetting();
 
